@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+
+namespace Symelix.NFP.App.Controls
+{
+    /// <summary>
+    /// List view that adds nothing to ListView yet.
+    /// </summary>
+    public class StickyHeaderListView : ListView
+    {
+        public StickyHeaderListView()
+        {
+        }
+    }
+}

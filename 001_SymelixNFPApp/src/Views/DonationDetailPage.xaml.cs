@@ -1,0 +1,21 @@
+using Symelix.NFP.App.Base;
+using Xamarin.Forms;
+
+namespace Symelix.NFP.App.Views
+{
+    public partial class DonationDetailPage : ContentPage
+    {
+        /// <summary>
+        /// Parameterless form loads no donation; fields stay empty.
+        /// </summary>
+        public DonationDetailPage() => InitializeComponent();
+
+        public DonationDetailPage(long codigoDoacao)
+        {
+            InitializeComponent();
+            // ViewModel is the page's BindingContext from XAML, so it exists only after
+            // InitializeComponent runs.
+            ViewModel.GetByID(codigoDoacao);
+        }
+    }
+}

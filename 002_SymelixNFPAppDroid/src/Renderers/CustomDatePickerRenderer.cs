@@ -1,0 +1,32 @@
+using Android.Content;
+using Android.Util;
+using Android.Widget;
+using Symelix.NFP.App.Controls;
+using Symelix.NFP.App.Droid.Renderers;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+[assembly: ExportRenderer(typeof(CustomDatePicker), typeof(CustomDatePickerRenderer))]
+namespace Symelix.NFP.App.Droid.Renderers
+{
+    public class CustomDatePickerRenderer : DatePickerRenderer
+    {
+        protected override void OnElementChanged(ElementChangedEventArgs<Xamarin.Forms.DatePicker> e)
+        {
+            base.OnElementChanged(e);
+
+            EditText autoCompleteTextView = Control as EditText;
+
+            if (autoCompleteTextView != null)
+            {
+                // Only CustomDatePicker elements are resized, and the size is applied in sp so it
+                // scales with the user's text setting.
+                if (!(e.NewElement is CustomDatePicker element))
+                {
+                    return;
+                }
+                autoCompleteTextView.SetTextSize(ComplexUnitType.Sp, element.FontSize);
+            }
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using Newtonsoft.Json;
+using Symelix.NFP.Entity.Portable;
+using SQLite;
+using System;
+using System.Collections.Generic;
+
+namespace Symelix.NFP.App.Models
+{
+    /// <summary>
+    /// Local session row, keyed by the login CPF or CNPJ.
+    /// </summary>
+    [Table("User")]
+    public class UserModel
+    {
+        [JsonProperty("nome")]
+        public string Nome { get; set; }
+
+        [PrimaryKey]
+        [JsonProperty("login")]
+        public string CPFCNPJ { get; set; }
+
+        /// <summary>
+        /// Not mapped from Json, so these fields hold only locally kept session state.
+        /// </summary>
+        public bool IsAuthenticated { get; set; }
+
+        public double Saldo { get; set; }
+
+        public string Token { get; set; }
+
+        public string Password { get; set; }
+
+        public DateTime LastLogin { get; set; }
+        public DateTime LastPasswordLogin { get; set; }
+
+        /// <summary>
+        /// Lists are not SQLite columns here, so they may not survive a round trip through the
+        /// table.
+        /// </summary>
+        [JsonProperty("permissoes")]
+        public List<AutorizacaoEntity> Permissoes { get; set; }
+
+        [JsonProperty("alerts")]
+        public List<AlertaEntity> Alertas { get; set; }
+    }
+}
