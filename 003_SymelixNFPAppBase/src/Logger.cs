@@ -15,14 +15,15 @@ namespace Symelix.NFP.App.Base
         /// The event name gets the calling member's name, filled in by the compiler when source is
         /// omitted.
         /// </summary>
-        public static void WriteException(Exception ex, [CallerMemberName] string source = null)
+        public static void WriteException(Exception ex, [CallerMemberName] string source = null, bool fatal = false)
         {
             try
             {
                 var properties = new Dictionary<string, string>
                     {
                         { "StackTrace", ex.StackTrace },
-                        { "Message", ex.Message}
+                        { "Message", ex.Message},
+                        { "Fatal", fatal.ToString() }
                     };
 
                 // A null ex throws inside the try and is silently dropped, so nothing is reported.

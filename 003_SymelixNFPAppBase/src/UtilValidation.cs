@@ -132,7 +132,7 @@ namespace Symelix.NFP.App.Base
         /// Formats a digit string as 00.000.000/0000-00; input that does not parse as an unsigned
         /// number is returned unchanged.
         /// </summary>
-        public static string FormatCNPJ(string cnpj)
+        public static string FormatCNPJ(this string cnpj)
         {
             try
             {

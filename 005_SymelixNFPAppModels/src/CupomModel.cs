@@ -35,7 +35,7 @@ namespace Symelix.NFP.App.Models
             // where "10" sorts before "9".
             this.NumeroNota = entity.NumeroDocumento.ToString();
             this.Status = status;
-            this.Tipo = entity.TipoDocumento;
+            this.Tipo = entity.TipoDocumento.ToCupomTipo();
             this.Valor = entity.ValorDocumento;
             this.NomeEntidade = entity.NomeEntidade;
             this.NomeEstabelecimento = entity.NomeEstabelecimento;

@@ -69,10 +69,10 @@ namespace Symelix.NFP.App.Services
                     NomeEstabelecimento = string.IsNullOrWhiteSpace(cupom.NomeEstabelecimento) ? cupom.CNPJEstabelecimento : cupom.NomeEstabelecimento,
                     NumeroDocumento = int.Parse(cupom.NumeroNota),
                     TipoAtividade = TipoAtividadeEnum.Doacao,
-                    TipoDocumento = cupom.Tipo,
-                    RamoAtividadeEstabelecimento = RamoAtividadeEnum.Todos,
+                    TipoDocumento = cupom.Tipo.ToTipoDocumento(),
+                    RamoAtividadeEstabelecimento = RamoAtividadeEnum.INDEFINIDO,
                     ValorDocumento = cupom.Valor,
-                    DescricaoResumida = cupom.Status == CupomStatusEnum.Rejeitado ? cupom.Erro : "Aguardando conexão com a internet."
+                    DescricaoResumida = cupom.Status == CupomStatusEnum.ERROR ? cupom.Erro : "Aguardando conexão com a internet."
                 };
             }
 
@@ -213,7 +213,7 @@ namespace Symelix.NFP.App.Services
                     url += $"&atividades={aux_types}";
                 }
 
-                if (ramo != RamoAtividadeEnum.Todos)
+                if (ramo != RamoAtividadeEnum.INDEFINIDO)
                 {
                     url += $"&ramo={ramo}";
                 }
@@ -353,7 +353,7 @@ namespace Symelix.NFP.App.Services
                     NumeroDocumento = int.Parse(receipt.NumeroNota),
                     TipoAtividade = TipoAtividadeEnum.Doacao,
                     ValorDocumento = receipt.Valor,
-                    DescricaoResumida = receipt.Status == CupomStatusEnum.Rejeitado ? receipt.Erro : "Aguardando conexão com a internet.",
+                    DescricaoResumida = receipt.Status == CupomStatusEnum.ERROR ? receipt.Erro : "Aguardando conexão com a internet.",
                     Status = receipt.Status
                 });
             }

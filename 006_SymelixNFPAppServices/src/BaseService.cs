@@ -128,7 +128,7 @@ namespace Symelix.NFP.App.Services
             string uri,
             string data,
             HttpMethod method,
-            List<KeyValuePair<string, string>> headers,
+            List<KeyValuePair<string, string>> headers = null,
             string content_type = @"application/json",
             bool use_cookie = true)
         {

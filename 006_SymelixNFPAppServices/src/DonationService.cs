@@ -25,7 +25,7 @@ namespace Symelix.NFP.App.Services
         {
             // Queued receipts are always saved as Pending with today's date, overwriting any
             // earlier status.
-            receipt.Status = CupomStatusEnum.Pending;
+            receipt.Status = CupomStatusEnum.QUEUED;
             receipt.DataCriacao = DateTime.Today;
             return await LocalDataContext.Instance.Save(receipt);
         }
@@ -55,7 +55,7 @@ namespace Symelix.NFP.App.Services
             // Recupera todos os cupons na fila de envio.
             var receipts = await LocalDataContext.Instance.Cupom.ToListAsync();
             var pendings = receipts?
-                .Where(d => d.Status == CupomStatusEnum.Pending);
+                .Where(d => d.Status == CupomStatusEnum.QUEUED);
             bool processed = false;
             if (pendings != null && pendings.Count() > 0)
             {
@@ -71,7 +71,7 @@ namespace Symelix.NFP.App.Services
                             CNPJEstabelecimento = pending.CNPJEstabelecimento?.Replace(".", string.Empty).Replace("-", string.Empty).Replace("/", string.Empty),
                             DataDocumento = pending.DataNota,
                             ValorDocumento = pending.Valor,
-                            TipoDocumento = pending.Tipo,
+                            TipoDocumento = pending.Tipo.ToTipoDocumento(),
                             IDEntidade = pending.IDEntidade,
                             NumeroDocumento = int.Parse(pending.NumeroNota),
                         };
@@ -87,7 +87,7 @@ namespace Symelix.NFP.App.Services
                         // Indica que algum erro ocorreu no envio da doação
                         else if (response?.StatusCode == HttpStatusCode.BadRequest)
                         {
-                            pending.Status = CupomStatusEnum.Error;
+                            pending.Status = CupomStatusEnum.ERROR;
                             if (response.Errors != null && response.Errors.Count > 0) {
                                 pending.Erro = response.Errors.FirstOrDefault().userMessage;
                             } else {

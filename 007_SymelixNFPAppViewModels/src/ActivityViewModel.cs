@@ -295,7 +295,7 @@ namespace Symelix.NFP.App.ViewModels
                     case ActivityTypeEnum.DONATION:
                         // Donations not yet authorised open a cached detail page instead of the
                         // live one.
-                        if (Status == CupomStatusEnum.AUTORIZADO)
+                        if (Status == CupomStatusEnum.OK)
                             await PushPageAsync("DonationDetailPage", ID);
                         else
                             await PushPageAsync("CachedDonationDetailPage", ID);

@@ -283,7 +283,7 @@ namespace Symelix.NFP.App.ViewModels
 			}
 			if (ShowReceipts)
 			{
-				types.Add(TipoAtividadeEnum.Cupom);
+				types.Add(TipoAtividadeEnum.CompraComCPF);
 			}
 
 			// With no month filter the query date is tomorrow, so documents from all of today are

@@ -153,9 +153,9 @@ namespace Symelix.NFP.App.ViewModels
             {
                 switch (Tipo)
                 {
-                    case CupomTipoEnum.CUPOM_FISCAL:
+                    case CupomTipoEnum.CF:
                         return "Cupom Fiscal";
-                    case CupomTipoEnum.NOTA_FISCAL:
+                    case CupomTipoEnum.NF:
                         return "Nota Fiscal";
                     case CupomTipoEnum.SAT:
                         return "CF-e-SAT";
@@ -172,10 +172,10 @@ namespace Symelix.NFP.App.ViewModels
                 switch (value)
                 {
                     case ("Cupom Fiscal"):
-                        Tipo = CupomTipoEnum.CUPOM_FISCAL;
+                        Tipo = CupomTipoEnum.CF;
                         break;
                     case "Nota Fiscal":
-                        Tipo = CupomTipoEnum.NOTA_FISCAL;
+                        Tipo = CupomTipoEnum.NF;
                         break;
                     case "SAT":
                         Tipo = CupomTipoEnum.SAT;
@@ -461,12 +461,12 @@ namespace Symelix.NFP.App.ViewModels
             {
                 var tipoDocEletronico = DocumentoEletronicoUtil.TipoDocumentoEletronico(chaveAcesso_data);
 
-                if (tipoDocEletronico == DocumentoEletronicoUtil.TipoDocumentoEletronicoEnum.NFCE)
+                if (tipoDocEletronico == DocumentoEletronicoUtil.TipoDocumentoEletronicoEnum.NFC_e)
                 {
                     ReadNFCeChaveAcesso(chaveAcesso_data);
                     chaveAcessoValida = true;
                 }
-                else if (tipoDocEletronico == DocumentoEletronicoUtil.TipoDocumentoEletronicoEnum.SAT)
+                else if (tipoDocEletronico == DocumentoEletronicoUtil.TipoDocumentoEletronicoEnum.CF_e_SAT)
                 {
                     ReadSATChaveAcesso(chaveAcesso_data);
                     chaveAcessoValida = true;

@@ -46,7 +46,7 @@ namespace Symelix.NFP.App.ViewModels
                     // as "Nota Fiscal".
                     switch (_tipo_cupom)
                     {
-                        case TipoDocumentoEnum.Indefinido:
+                        case TipoDocumentoEnum.INDEFINIDO:
                             DescricaoTipoCupom = "Indefinido";
                             break;
                         case TipoDocumentoEnum.CCFe:

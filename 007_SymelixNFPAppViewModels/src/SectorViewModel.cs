@@ -25,10 +25,10 @@ namespace Symelix.NFP.App.ViewModels
                 // Zero stands for every sector and has no named enum member here.
                 _sectors.Add("Todos", 0);
                 _sectors.Add("Alimentação", RamoAtividadeEnum.Alimentacao);
-                _sectors.Add("Artigos em geral", RamoAtividadeEnum.Artigos_Em_Geral);
+                _sectors.Add("Artigos em geral", RamoAtividadeEnum.Artigos_em_Geral);
                 _sectors.Add("Artigos Médicos", RamoAtividadeEnum.Artigos_Medicos);
                 _sectors.Add("Combustíveis", RamoAtividadeEnum.Combustiveis);
-                _sectors.Add("Eletroeletrônicos", RamoAtividadeEnum.Eletroeletronicos);
+                _sectors.Add("Eletroeletrônicos", RamoAtividadeEnum.Eletrodomesticos_Eletroeletronicos);
                 _sectors.Add("Farmácia/Perfumaria", RamoAtividadeEnum.Farmacia_Perfumaria);
                 _sectors.Add("Informática", RamoAtividadeEnum.Informatica);
                 _sectors.Add("Lazer/Esporte", RamoAtividadeEnum.Lazer_Esporte);
@@ -36,13 +36,13 @@ namespace Symelix.NFP.App.ViewModels
                 _sectors.Add("Material de Construção", RamoAtividadeEnum.Material_de_Construcao);
                 _sectors.Add("Móveis/Decoração", RamoAtividadeEnum.Moveis_Decoracao);
                 _sectors.Add("Outros", RamoAtividadeEnum.Outros);
-                _sectors.Add("Pets", RamoAtividadeEnum.Pets);
-                _sectors.Add("Produtos de Limpeza", RamoAtividadeEnum.Produtos_Limpeza);
-                _sectors.Add("Restaurantes/Bares", RamoAtividadeEnum.RestauranteBares);
+                _sectors.Add("Pets", RamoAtividadeEnum.Pets_Produtos_Veterinarios);
+                _sectors.Add("Produtos de Limpeza", RamoAtividadeEnum.Produtos_de_Limpeza);
+                _sectors.Add("Restaurantes/Bares", RamoAtividadeEnum.Restaurantes_Bares);
                 // Keys must stay unique, since Add throws on a duplicate name; enum values should
                 // also stay unique, because reverse lookup by value takes the first match.
                 _sectors.Add("Supermercado", RamoAtividadeEnum.Supermercado);
-                _sectors.Add("Tecidos/Armarinhos", RamoAtividadeEnum.Tecidos_Armarinhos);
+                _sectors.Add("Tecidos/Armarinhos", RamoAtividadeEnum.Tecidos_Armarinho);
                 _sectors.Add("Transporte", RamoAtividadeEnum.Transporte);
                 _sectors.Add("Vestuário/Acessórios", RamoAtividadeEnum.Vestuario_Acessorios);
             }

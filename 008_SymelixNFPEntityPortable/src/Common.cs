@@ -32,7 +32,11 @@ namespace Symelix.NFP.Entity.Portable
         INDEFINIDO = 0,
         CompraComCPF = 1,
         Doacao = 2,
-        Reclamacao = 3
+        Reclamacao = 3,
+        /// <summary>
+        /// Both receipts and donations: a filter choice of the app, never sent.
+        /// </summary>
+        Both = 99
     }
 
     /// <summary>
@@ -45,6 +49,10 @@ namespace Symelix.NFP.Entity.Portable
         NF_e = 2,
         NFVC = 3,
         NFC_e = 4,
-        CF_E_SAT = 5
+        CF_E_SAT = 5,
+        /// <summary>
+        /// Cupom Fiscal (ECF), typed by hand.
+        /// </summary>
+        CCFe = 6
     }
 }
