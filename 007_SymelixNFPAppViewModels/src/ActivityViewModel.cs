@@ -28,7 +28,7 @@ namespace Symelix.NFP.App.ViewModels
         private DateTime _data_nota;
         private string _numero_nota;
         private DateTime _data_criacao;
-        private ActivityTypeEnum _type;
+        private TipoAtividadeEnum _type;
         private long _id;
         private string _font_family;
         private CupomStatusEnum _status;
@@ -98,7 +98,7 @@ namespace Symelix.NFP.App.ViewModels
         /// construction for the icon to match; receipts use the ionicons font, donations
         /// FontAwesome.
         /// </summary>
-        public ActivityTypeEnum ActivityType
+        public TipoAtividadeEnum ActivityType
         {
             get => _type;
             // OnChanged runs only when the type actually changes, so assigning the same value
@@ -109,17 +109,17 @@ namespace Symelix.NFP.App.ViewModels
                 // glyph.
                 Icon = "";
                 SetFont("FontAwesome");
-                if (_type == ActivityTypeEnum.DONATION)
+                if (_type == TipoAtividadeEnum.Doacao)
                 {
                     Icon = '\uF442'.ToString();
                 }
 
-                if (_type == ActivityTypeEnum.COMPLAINT)
+                if (_type == TipoAtividadeEnum.Reclamacao)
                 {
                     Icon = "";
                 }
 
-                if (_type == ActivityTypeEnum.RECEIPT)
+                if (_type == TipoAtividadeEnum.CompraComCPF)
                 {
                     SetFont("ionicons");
                     Icon = '\uF471'.ToString();
@@ -178,7 +178,7 @@ namespace Symelix.NFP.App.ViewModels
                     var service = GetService<IActivitiesService>();
                     // The checks run in this order: donations are refused outright before the
                     // deadline flag is looked at.
-                    if (ActivityType == ActivityTypeEnum.DONATION)
+                    if (ActivityType == TipoAtividadeEnum.Doacao)
                     {
                         await ShowMessage("Doação não pode ser rejeitada.", "Mensagem", "OK");
                         return;
@@ -228,12 +228,12 @@ namespace Symelix.NFP.App.ViewModels
                     // and show the failure message.
                     switch (ActivityType)
                     {
-                        case ActivityTypeEnum.RECEIPT:
+                        case TipoAtividadeEnum.CompraComCPF:
                             // The service receives the desired new state, the negation of the
                             // current flag.
                             output = await service.ShowDocument(ID, DataNota, !VisivelGerenciador);
                             break;
-                        case ActivityTypeEnum.DONATION:
+                        case TipoAtividadeEnum.Doacao:
                             output = await service.ShowDonation(ID, DataNota, !VisivelGerenciador);
                             break;
                         default:
@@ -289,10 +289,10 @@ namespace Symelix.NFP.App.ViewModels
             {
                 switch (ActivityType)
                 {
-                    case ActivityTypeEnum.RECEIPT:
+                    case TipoAtividadeEnum.CompraComCPF:
                         await PushPageAsync("ReceiptDetailPage", ID);
                         break;
-                    case ActivityTypeEnum.DONATION:
+                    case TipoAtividadeEnum.Doacao:
                         // Donations not yet authorised open a cached detail page instead of the
                         // live one.
                         if (Status == CupomStatusEnum.OK)

@@ -21,7 +21,7 @@ namespace Symelix.NFP.App.ViewModels
         #region INotifyPropertyChanged
         public event PropertyChangedEventHandler PropertyChanged;
 
-        protected void SetProperty<T>(ref T backing_store, T value, [CallerMemberName] string property_name = null, Action OnChanged = null)
+        protected void SetProperty<T>(ref T backing_store, T value, [CallerMemberName] string property_name = null, Action onChanged = null)
         {
             // Equal values return early, so neither PropertyChanged nor OnChanged fires.
             if (EqualityComparer<T>.Default.Equals(backing_store, value))
@@ -31,8 +31,11 @@ namespace Symelix.NFP.App.ViewModels
             OnPropertyChanged(property_name);
             // OnChanged runs after the notification, once the backing field already holds the new
             // value.
-            OnChanged?.Invoke();
+            onChanged?.Invoke();
         }
+
+        protected void SetProperty<T>(ref T backing_store, T value, Action OnChanged, [CallerMemberName] string property_name = null)
+            => SetProperty(ref backing_store, value, property_name, OnChanged);
 
         protected virtual void OnPropertyChanged([CallerMemberName] string property_name = null)
         {

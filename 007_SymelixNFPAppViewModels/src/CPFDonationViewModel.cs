@@ -268,7 +268,7 @@ namespace Symelix.NFP.App.ViewModels
 						  $"{CurrentDonation.InicioVigencia.ToString("dd/MM/yyyy")} a " +
 						  $"{CurrentDonation.FimVigencia.ToString("dd/MM/yyyy")}";
 
-					var result = await philantropic_service.SearchByCNPJ(CurrentDonation.CNPJEntidade);
+					var result = await philantropic_service.SearchByCNPJ(CurrentDonation.CNPJEntidade, System.Threading.CancellationToken.None);
 
 					// Organization details are filled only when the CNPJ search returns at least
 					// one match; otherwise the previous entity is left as it was.
@@ -291,7 +291,7 @@ namespace Symelix.NFP.App.ViewModels
 						  $"{NextDonation.InicioVigencia.ToString("dd/MM/yyyy")} a " +
 						  $"{NextDonation.FimVigencia.ToString("dd/MM/yyyy")}";
 
-					var result = await philantropic_service.SearchByCNPJ(NextDonation.CNPJEntidade);
+					var result = await philantropic_service.SearchByCNPJ(NextDonation.CNPJEntidade, System.Threading.CancellationToken.None);
 
 					if (result?.List?.Count > 0)
 					{

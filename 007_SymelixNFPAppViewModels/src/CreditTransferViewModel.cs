@@ -271,7 +271,7 @@ namespace Symelix.NFP.App.ViewModels
 			{
 				this.UsuarioRestrito = await this._user_service.IsRestricted();
 
-				if (await this.HasPermission(AutorizacaoEnum.TransferenciaHabilitada))
+				if (await this.HasPermission(AutorizacaoEnum.UtilizarCredito))
 				{
 					this.CanTransfer = true;
 				}

@@ -255,7 +255,7 @@ namespace Symelix.NFP.App.ViewModels
 
 		public Command EnterDataManuallyCommand => new Command(async () =>
 		{
-			if (await HasPermission(AutorizacaoEnum.PERM_CADASTRAR_DOC_MANUAL))
+			if (await HasPermission(AutorizacaoEnum.EfetuarDoacao))
 			{
 				await PushPageAsync("ListarDoacaoManualPage", null);
 			}
@@ -332,7 +332,7 @@ namespace Symelix.NFP.App.ViewModels
 		/// </summary>
 		public async Task<ObservableCollection<ActivityViewModel>> ListMostRecentDocuments()
 		{
-			var list = await GetService<IActivitiesService>()?.ListMostRecentDocuments(months: 3);
+			var list = await GetService<IActivitiesService>()?.ListMostRecentDocuments(limite: 3);
 
 			if (list?.Count > 0)
 			{

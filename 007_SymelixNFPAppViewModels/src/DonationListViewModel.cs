@@ -49,7 +49,7 @@ namespace Symelix.NFP.App.ViewModels
 
 		public Command EnterDataManuallyCommand => new Command(async () =>
 		{
-			if (await HasPermission(AutorizacaoEnum.PERM_CADASTRAR_DOC_MANUAL))
+			if (await HasPermission(AutorizacaoEnum.EfetuarDoacao))
 			{
 				// Pops the current page first so the manual-entry page does not stack on top of a
 				// quick-donation page.

@@ -56,7 +56,7 @@ namespace Symelix.NFP.App.ViewModels
             // iOS opens a detail page, so the icon points right; Android expands inline, so the
             // icon toggles between down and up arrows.
             MoreInfoIcon = Device.RuntimePlatform == Device.iOS ? FontAwesomeIcons.FaCaretRight : FontAwesomeIcons.FaAngleDoubleDown;
-            ActivityType = ActivityTypeEnum.DONATION;
+            ActivityType = TipoAtividadeEnum.Doacao;
             Icon = FontAwesomeIcons.FaHeartO;
         }
 
@@ -410,7 +410,7 @@ namespace Symelix.NFP.App.ViewModels
                 // NumeroDocumento is stored as text, so the number is converted with ToString.
                 NumeroNota = model.NumeroDocumento.ToString();
                 ValorNota = model.ValorDocumento;
-                Tipo = model.TipoDocumento;
+                Tipo = model.TipoDocumento.ToCupomTipo();
                 RamoAtividade = kpRamoAtividade.Value == 0 ? "Indefinido" : kpRamoAtividade.Key;
                 ErrorMessage = model.DescricaoResumida;
                 StatusDocumento = model.DescricaoResumida;

@@ -87,7 +87,7 @@ namespace Symelix.NFP.App.ViewModels
                 {
                     // Without camera permission the command ends silently and no "read_QRCode"
                     // message is sent.
-                    if (!await HasPermission(AutorizacaoEnum.CameraScanner))
+                    if (!await HasPermission(AutorizacaoEnum.EfetuarDoacao))
                         return;
 
                     MessagingCenter.Send<BaseViewModel>(this, "read_QRCode");
@@ -268,7 +268,7 @@ namespace Symelix.NFP.App.ViewModels
             {
                 var domain = GetService<IDomainService>();
 
-                await domain.AddCitiesToCacheAsync(updated: false);
+                await domain.AddCitiesToCacheAsync(force_update: false);
             }
             catch (System.Net.WebException)
             {

@@ -23,7 +23,7 @@ namespace Symelix.NFP.App.Helpers
             using (var doacao_view_model = new DonationListViewModel())
             {
                 // Without write permission the scanner never opens.
-                if (!await doacao_view_model.HasPermission(AutorizacaoEnum.Escrita))
+                if (!await doacao_view_model.HasPermission(AutorizacaoEnum.EfetuarDoacao))
                     return;
 
                 var options = new MobileBarcodeScanningOptions

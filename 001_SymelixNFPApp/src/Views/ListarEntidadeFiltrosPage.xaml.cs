@@ -32,7 +32,7 @@ namespace Symelix.NFP.App.Views
         async void entry_Focused(object sender, FocusEventArgs e)
         {
             (sender as View)?.Unfocus();
-            ViewModel.SearchType = SearchTypeEnum.CITY;
+            ViewModel.SearchType = SearchTypeEnum.Municipio;
             await Navigation.PushModalAsync(new ListarMunicipiosPage(ViewModel));
         }
 
@@ -41,7 +41,7 @@ namespace Symelix.NFP.App.Views
             base.OnAppearing();
             // The city picker is pushed modally with SearchType set to CITY, so returning here
             // switches the search back to organization names.
-            ViewModel.SearchType = SearchTypeEnum.ORGANIZATION_NAME;
+            ViewModel.SearchType = SearchTypeEnum.RazaoSocial;
             // Returning from the modal city page also raises OnAppearing; once an organization is
             // selected this page closes itself.
             if (ViewModel.ParentViewModel.IsOrganizationSelected)

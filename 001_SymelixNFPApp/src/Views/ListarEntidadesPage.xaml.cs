@@ -32,7 +32,7 @@ namespace Symelix.NFP.App.Views
 
 			switch (ViewModel.SearchType)
 			{
-				case SearchTypeEnum.Name:
+				case SearchTypeEnum.RazaoSocial:
 					searchBar.Placeholder = "Nome";
 					// The Entry binds to whichever view model field matches SearchType, so the
 					// Entry text feeds that field.
