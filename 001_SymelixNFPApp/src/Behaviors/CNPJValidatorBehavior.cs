@@ -22,7 +22,7 @@ namespace Symelix.NFP.App.Behaviors
 
 		public static readonly BindableProperty ShowNotificationProperty =
 			BindableProperty.Create("ShowNotification", typeof(bool),
-			typeof(RegexValidatorBehavior), false, BindingMode.OneWay);
+			typeof(CNPJValidatorBehavior), false, BindingMode.OneWay);
 
 		public bool ShowNotification
 		{

@@ -21,7 +21,7 @@ namespace Symelix.NFP.App.Behaviors
 
       public static readonly BindableProperty ShowNotificationProperty =
           BindableProperty.Create("ShowNotification", typeof(bool),
-          typeof(RegexValidatorBehavior), false, BindingMode.OneWay);
+          typeof(ChaveAcessoValidatorBehavior), false, BindingMode.OneWay);
 
       public bool ShowNotification
       {

@@ -8,7 +8,7 @@ namespace Symelix.NFP.App.Behaviors
 	/// </summary>
 	public class IntFieldValidatorBehavior : Behavior<Entry>
 	{
-		private static readonly BindablePropertyKey IsValidPropertyKey = BindableProperty.CreateReadOnly("IsValid", typeof(bool), typeof(RequiredFieldBehavior), false);
+		private static readonly BindablePropertyKey IsValidPropertyKey = BindableProperty.CreateReadOnly("IsValid", typeof(bool), typeof(IntFieldValidatorBehavior), false);
 
 		public static readonly BindableProperty IsValidProperty = IsValidPropertyKey.BindableProperty;
 
@@ -24,7 +24,7 @@ namespace Symelix.NFP.App.Behaviors
 
 		public static readonly BindableProperty ShowNotificationProperty =
 			BindableProperty.Create("ShowNotification", typeof(bool),
-			typeof(RegexValidatorBehavior), false, BindingMode.OneWay);
+			typeof(IntFieldValidatorBehavior), false, BindingMode.OneWay);
 
 		public bool ShowNotification
 		{

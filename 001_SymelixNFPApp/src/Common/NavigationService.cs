@@ -1,16 +1,4 @@
 using Symelix.NFP.App.Base;
-using Symelix.NFP.App.Pages;
-using Symelix.NFP.App.Pages.Consultas;
-using Symelix.NFP.App.Pages.DF_e;
-using Symelix.NFP.App.Pages.Home;
-using Symelix.NFP.App.Pages.Beneficios;
-using Symelix.NFP.App.Pages.Symelix;
-using Symelix.NFP.App.Pages.Sorteio;
-using Symelix.NFP.App.Pages.Cadastrar;
-using Symelix.NFP.App.Pages.EditarEndereco;
-using Symelix.NFP.App.Pages.ChangePassword;
-using Symelix.NFP.App.Pages.SharePoint;
-using Symelix.NFP.Portable;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,3 @@
-using FFImageLoading;
-using FFImageLoading.Cache;
-using FFImageLoading.Forms;
 using Symelix.NFP.App.Helpers;
 using Symelix.NFP.App.ViewModels;
 using System;

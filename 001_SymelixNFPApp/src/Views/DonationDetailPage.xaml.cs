@@ -1,4 +1,5 @@
 using Symelix.NFP.App.Base;
+using Symelix.NFP.App.ViewModels;
 using Xamarin.Forms;
 
 namespace Symelix.NFP.App.Views
@@ -16,6 +17,16 @@ namespace Symelix.NFP.App.Views
             // ViewModel is the page's BindingContext from XAML, so it exists only after
             // InitializeComponent runs.
             ViewModel.GetByID(codigoDoacao);
+        }
+
+        /// <summary>
+        /// Shows a donation whose view model is already loaded.
+        /// </summary>
+        public DonationDetailPage(DonationViewModel view_model)
+        {
+            InitializeComponent();
+            ViewModel = view_model;
+            BindingContext = ViewModel;
         }
     }
 }

@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Symelix.NFP.App.Views
 {
-    [XamlFilePath("Views\\SobrePage.xaml")]
     public partial class SobrePage : ContentPage
     {
         public SobrePage()
