@@ -1,9 +1,6 @@
 using Android.App;
 using Android.Content;
 using Android.OS;
-using Android.Support.Design.Widget;
-using Android.Support.V7.App;
-using Android.Support.V4.View;
 using Android.Widget;
 using Android.Content.PM;
 using Android.Graphics;
@@ -18,7 +15,7 @@ namespace Symelix.NFP.App.Droid
 	/// never returns here.
 	/// </summary>
 	[Activity(Label = "Nota Fiscal Paulista", MainLauncher = true, Theme = "@style/MyTheme.Splash", NoHistory = true,
-	ScreenOrientation = ScreenOrientation.Portrait)]
+	Exported = true, ScreenOrientation = ScreenOrientation.Portrait)]
 	public class SplashActivity : Activity
 	{
 		protected override void OnCreate(Bundle savedInstanceState)

@@ -1,6 +1,5 @@
 using Android.Hardware.Fingerprints;
 using Android.Runtime;
-using Android.Support.V4.Hardware.Fingerprint;
 using Java.Lang;
 using Javax.Crypto;
 using Symelix.NFP.App.Droid.Fragments;

@@ -3,7 +3,6 @@ using Android.Content;
 using Android.Content.Res;
 using Android.Hardware.Fingerprints;
 using Android.OS;
-using LannoZa.NFP.Mobile;
 using Java.Interop;
 using Java.Lang;
 using Java.Lang.Reflect;
@@ -52,7 +51,7 @@ namespace Symelix.NFP.App.Droid.Dependencies
                 }
                 else
                 {
-                    var fingerprintManager = Android.Support.V4.Hardware.Fingerprint.FingerprintManagerCompat.From(Android.App.Application.Context);
+                    var fingerprintManager = AndroidX.Core.Hardware.Fingerprint.FingerprintManagerCompat.From(Android.App.Application.Context);
                     // A null KeyguardManager counts as unavailable.
                     var keyguardManager = Android.App.Application.Context.GetSystemService(Java.Lang.Class.FromType(typeof(KeyguardManager))) as KeyguardManager;
 

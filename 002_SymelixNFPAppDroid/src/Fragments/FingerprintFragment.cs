@@ -27,12 +27,12 @@ namespace Symelix.NFP.App.Droid.Fragments
 
     /// <summary>
     /// Dialog that shows fingerprint status. ShowAsync's task completes on dismissal with the last
-    /// recorded result, which defaults to UserCanceled.
+    /// recorded result, which defaults to Cancelled.
     /// </summary>
     public class FingerprintFragment : DialogFragment, IFingerprintResultListener
     {
         private TaskCompletionSource<BiometricsAuthenticationResult> _resultTaskCompletionSource;
-        private BiometricsAuthenticationResult _result = BiometricsAuthenticationResult.UserCanceled;
+        private BiometricsAuthenticationResult _result = BiometricsAuthenticationResult.Cancelled;
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
@@ -49,14 +49,14 @@ namespace Symelix.NFP.App.Droid.Fragments
 
         protected override void Dispose(bool disposing)
         {
-            _fingerprintManager.Dispose();
+            _fingerprintManager?.Dispose();
             
             base.Dispose(disposing);
         }
 
         private void OnExternalCancel()
         {
-            _result = BiometricsAuthenticationResult.UserCanceled;
+            _result = BiometricsAuthenticationResult.Cancelled;
             this.Dismiss();
         }
         /// <summary>
@@ -101,7 +101,7 @@ namespace Symelix.NFP.App.Droid.Fragments
 
             _fingerprintManager.Authenticate(cryptoObject, _cancellationSignal, 0, _callback, null);
 
-            // Cancelling the token records UserCanceled and dismisses. The registration ends once
+            // Cancelling the token records Cancelled and dismisses. The registration ends once
             // the result arrives.
             using (_cancelationTokenSource.Token.Register(OnExternalCancel))
             {
@@ -112,7 +112,7 @@ namespace Symelix.NFP.App.Droid.Fragments
         }
 
         /// <summary>
-        /// Help and error only change the status and record Error. The dialog stays open, so the
+        /// Help and error only change the status and record Failed. The dialog stays open, so the
         /// user can try again or cancel.
         /// </summary>
         public void NotifyError(FingerprintState errorCode, Java.Lang.ICharSequence errString)
@@ -121,7 +121,7 @@ namespace Symelix.NFP.App.Droid.Fragments
             _fingerStatusText.Text = "Não foi possível validar a biometria.";
             _fingerprintImage.SetBackgroundResource(Resource.Drawable.ic_error_red);
 
-            _result = BiometricsAuthenticationResult.Error;
+            _result = BiometricsAuthenticationResult.Failed;
         }
 
         /// <summary>
@@ -142,7 +142,7 @@ namespace Symelix.NFP.App.Droid.Fragments
         }
 
         /// <summary>
-        /// Cancelling the token records UserCanceled and dismisses first, so the Dismiss that
+        /// Cancelling the token records Cancelled and dismisses first, so the Dismiss that
         /// follows no longer changes the result.
         /// </summary>
         private void CancelButton_Click(object sender, System.EventArgs e)

@@ -1,6 +1,6 @@
 using Android.Content;
 using Android.Graphics;
-using Android.Support.V4.App;
+using AndroidX.Core.App;
 using Symelix.NFP.App.Droid.Renderers;
 using System;
 using System.IO;
@@ -13,7 +13,6 @@ using Java.Lang;
 using Java.Util.Concurrent;
 using Xamarin.Forms;
 using Android.Runtime;
-using Android.Support.V4.Hardware.Fingerprint;
 using Plugin.CurrentActivity;
 using Android.App;
 using Symelix.NFP.App.Droid.Fragments;
@@ -23,6 +22,7 @@ using Android.Hardware.Fingerprints;
 using Java.Lang.Annotation;
 using Activity = Android.App.Activity;
 using View = Android.Views.View;
+using Rect = Android.Graphics.Rect;
 using Xamarin.Essentials;
 using Android.Provider;
 

@@ -6,6 +6,8 @@ using Symelix.NFP.App.Droid.Renderers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+// The shared AccessibilityEffect resolves "Symelix.AccessibilityEffect".
+[assembly: ResolutionGroupName("Symelix")]
 [assembly: ExportEffect(typeof(AddAccessibilityEffect), nameof(AccessibilityEffect))]
 namespace Symelix.NFP.App.Droid.Renderers
 {

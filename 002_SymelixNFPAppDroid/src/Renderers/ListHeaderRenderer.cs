@@ -5,26 +5,23 @@ using Android.Views;
 using Android.Views.Animations;
 using Android.Views.InputMethods;
 using Symelix.NFP.App.Controls;
-using LannoZa.NFP.Mobile;
-using V4Widget = Android.Support.V4.Widget;
+using V4Widget = AndroidX.SwipeRefreshLayout.Widget;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
-using static LannoZa.NFP.Mobile.ListHeaderView;
 using AListView = Android.Widget.ListView;
 using ListView = Xamarin.Forms.ListView;
 using View = Android.Views.View;
 using System.ComponentModel;
-using Android.Support.Design.Widget;
 using Symelix.NFP.App.Droid;
 using Android.Content;
 using Symelix.NFP.App.Droid.Renderers;
 using Android.Graphics;
 
-[assembly: ExportRenderer(typeof(LannoZa.NFP.Mobile.ListHeaderView), typeof(ListHeaderRenderer))]
+[assembly: ExportRenderer(typeof(StickyHeaderListView), typeof(ListHeaderRenderer))]
 namespace Symelix.NFP.App.Droid.Renderers
 {
     /// <summary>
-    /// Renderer for ListHeaderView. The scroll listener callbacks are empty, and all other
+    /// Renderer for StickyHeaderListView. The scroll listener callbacks are empty, and all other
     /// behaviour comes from ListViewRenderer.
     /// </summary>
     public class ListHeaderRenderer : ListViewRenderer, AbsListView.IOnScrollListener
