@@ -63,9 +63,20 @@ namespace Symelix.NFP.App.ViewModels
         public DateTime? GetLastLogin() => _service.CurrentUser?.LastLogin;
 
         /// <summary>
-        /// Logs the stored user in again.
+        /// Logs the stored user in again; without a connection the stored user stays as it is.
         /// </summary>
-        public async Task<bool> Login() => FromModel(await _service.AutoLogin());
+        public async Task<bool> Login()
+        {
+            try
+            {
+                return FromModel(await _service.AutoLogin());
+            }
+            catch (Exception ex)
+            {
+                Logger.WriteException(ex, nameof(Login));
+                return false;
+            }
+        }
 
         /// <summary>
         /// Logs in with the CPF and password typed; the service's exceptions reach the caller.
