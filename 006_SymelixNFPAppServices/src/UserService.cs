@@ -546,7 +546,8 @@ namespace Symelix.NFP.App.Services
                 }
             }
 
-            if (response?.Success == true)
+            // A change asked for at login has no stored user yet; the login that follows stores it.
+            if (response?.Success == true && CurrentUser != null)
             {
                 // Keep password updated 
                 CurrentUser.Password = password.Nova;

@@ -154,10 +154,18 @@ namespace PhoneHost
         /// The renderers' part, after the main thread has drained: pages get IsPlatformEnabled (then
         /// the alerts they hold are sent); pages that came on screen get Appearing, those gone Disappearing.
         /// </summary>
+        static Page _main;
+
         static void RenderPass()
         {
             var main = Application.Current?.MainPage;
             if (main == null) return;
+            if (main != _main)
+            {
+                // A new root page drops the modal pages of the old one, as the platform's SetPage does.
+                _main = main;
+                while (main.Navigation.ModalStack.Count > 0) main.Navigation.PopModalAsync(false);
+            }
             foreach (var p in new[] { main }.Concat(main.Navigation.ModalStack)) Enable(p);
             var now = new List<Page>();
             OnScreen(RootPage, now);
