@@ -189,7 +189,12 @@ namespace PhoneHost
 
         static void Enable(Page page)
         {
-            if (!(bool)_platformEnabled.GetValue(page)) _platformEnabled.SetValue(page, true);
+            if (!(bool)_platformEnabled.GetValue(page))
+            {
+                _platformEnabled.SetValue(page, true);
+                // The navigation renderer shows the new top page before the push or pop completes.
+                if (page is NavigationPage np) { np.Pushed += (s, e) => RenderPass(); np.Popped += (s, e) => RenderPass(); np.PoppedToRoot += (s, e) => RenderPass(); }
+            }
             foreach (var child in ((IElementController)page).LogicalChildren.OfType<Page>()) Enable(child);
         }
 
