@@ -6,6 +6,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Reflection;
@@ -75,6 +76,9 @@ namespace PhoneHost
                         Open("sheet", a.Title, null, (a.Buttons ?? new string[0]).Concat(new[] { a.Destruction, a.Cancel }), a.SetResult));
                     Invoke(RegisterServices);
                 }
+            // The app's personal folder (SQLite's) always exists on Android; here it is $HOME/Documents,
+            // which GetFolderPath gives as "" (the current directory) until it exists.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));
             SetApiUrl(apiUrl);
         }
 
