@@ -293,9 +293,9 @@ namespace Symelix.NFP.App.ViewModels
                         await PushPageAsync("ReceiptDetailPage", ID);
                         break;
                     case TipoAtividadeEnum.Doacao:
-                        // Donations not yet authorised open a cached detail page instead of the
-                        // live one.
-                        if (Status == CupomStatusEnum.OK)
+                        // Donations still queued on the phone (QUEUED / ERROR) open the cached
+                        // detail page; those from the server come with no status (UNKNOWN).
+                        if (Status == CupomStatusEnum.OK || Status == CupomStatusEnum.UNKNOWN)
                             await PushPageAsync("DonationDetailPage", ID);
                         else
                             await PushPageAsync("CachedDonationDetailPage", ID);
