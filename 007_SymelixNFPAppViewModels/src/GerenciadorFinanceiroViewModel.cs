@@ -32,9 +32,8 @@ namespace Symelix.NFP.App.ViewModels
         public GerenciadorFinanceiroViewModel()
         {
             // The pt-BR abbreviated month is capitalized to match the Meses entries, e.g. "mar"
-            // becomes "Mar". If the abbreviation ends with a period the lookup fails and
-            // IDMesSelecionado becomes 0.
-            var mes = new StringBuilder(DateTime.Now.ToString("MMM", new CultureInfo("pt-BR").DateTimeFormat));
+            // (or "mar." where the culture data ends it with a period) becomes "Mar".
+            var mes = new StringBuilder(DateTime.Now.ToString("MMM", new CultureInfo("pt-BR").DateTimeFormat).TrimEnd('.'));
 
             mes[0] = char.ToUpper(mes[0]);
 

@@ -56,7 +56,7 @@ namespace Symelix.NFP.App.Views {
             DateTimeFormatInfo formato = new CultureInfo("pt-BR").DateTimeFormat;
             // Month is the pt-BR abbreviated name with its first letter upper-cased, matching the
             // month filter's values; the date's day is ignored.
-            ViewModel.SelectedMonth = Helpers.Extensions.UpperFirstLetter(periodo.ToString("MMM", formato));
+            ViewModel.SelectedMonth = Helpers.Extensions.UpperFirstLetter(periodo.ToString("MMM", formato).TrimEnd('.'));
             ViewModel.SelectedYear = periodo.Year.ToString();
         }
 
@@ -65,7 +65,7 @@ namespace Symelix.NFP.App.Views {
             if (resumo != null) {
                 DateTimeFormatInfo formato = new CultureInfo("pt-BR").DateTimeFormat;
                 ViewModel.SelectedSector = resumo.Setor;
-                ViewModel.SelectedMonth = Helpers.Extensions.UpperFirstLetter(resumo.Mes.ToString("MMM", formato));
+                ViewModel.SelectedMonth = Helpers.Extensions.UpperFirstLetter(resumo.Mes.ToString("MMM", formato).TrimEnd('.'));
                 ViewModel.SelectedYear = resumo.Mes.Year.ToString();
             }
         }
