@@ -16,10 +16,10 @@ namespace PhoneHost
 {
     public static class Screen
     {
-        public const string Help = "commands: tap N | type N TEXT | pick N ITEM | back | menu | refresh | quit; a dialog is answered by typing a button's text";
+        public const string Help = "commands: tap N | hold N (long press) | type N TEXT | pick N ITEM | back | menu | refresh | scroll | quit; a dialog is answered by typing a button's text";
 
         /// <summary>Something numbered on the screen, and what a finger or the keyboard does to it.</summary>
-        sealed class Target { public Action Tap; public Action<string> Type, Pick; }
+        sealed class Target { public Action Tap, Hold; public Action<string> Type, Pick; }
 
         static readonly List<Target> _targets = new List<Target>();
         static readonly List<string> _lines = new List<string>();
@@ -76,13 +76,15 @@ namespace PhoneHost
                 case "tap" when t != null: if (t.Tap == null) return "nothing happens: type or pick"; t.Tap(); return null;
                 case "type" when t != null: if (t.Type == null) return "can't type there"; t.Type(arg); return null;
                 case "pick" when t != null: if (t.Pick == null) return "nothing to pick there"; t.Pick(arg); return null;
+                case "hold" when t != null: if (t.Hold == null) return "nothing happens: no context actions"; t.Hold(); return null;
                 case "back": return Back();
                 case "menu":
                     var md = Chain(Platform.RootPage).OfType<MasterDetailPage>().LastOrDefault();
                     if (md == null) return "no menu on this page";
                     md.IsPresented = true; return null;
                 case "refresh": return Refresh(Chain(Platform.RootPage).Last());
-                case "tap": case "type": case "pick": return "no element " + (parts.Length > 1 ? parts[1] : "N") + " on this screen";
+                case "scroll": return Scroll(Chain(Platform.RootPage).Last());
+                case "tap": case "hold": case "type": case "pick": return "no element " + (parts.Length > 1 ? parts[1] : "N") + " on this screen";
                 default: return Help;
             }
         }
@@ -104,6 +106,29 @@ namespace PhoneHost
             if (e is ListView lv && lv.IsVisible && lv.IsEnabled && lv.IsPullToRefreshEnabled && lv.RefreshAllowed) { lv.BeginRefresh(); return null; }
             foreach (var c in ((IElementController)e).LogicalChildren) if (Refresh(c) == null) return null;
             return "nothing to refresh here";
+        }
+
+        /// <summary>Scrolling the first list to its end: its rows come into view, so it raises ItemAppearing for them as the Android adapter does.</summary>
+        static string Scroll(Element e)
+        {
+            if (e is ListView lv && lv.IsVisible)
+            {
+                var items = (ITemplatedItemsList<Cell>)lv.TemplatedItems;
+                var rows = lv.IsGroupingEnabled ? Enumerable.Range(0, items.Count).Select(items.GetGroup).SelectMany(g => Enumerable.Range(0, g.Count).Select(i => g[i]))
+                    : Enumerable.Range(0, items.Count).Select(i => items[i]);
+                foreach (var c in rows.ToList()) lv.SendCellAppearing(c);
+                return null;
+            }
+            foreach (var c in ((IElementController)e).LogicalChildren) if (Scroll(c) == null) return null;
+            return "nothing to scroll here";
+        }
+
+        /// <summary>A long press on a row: its context actions (the contextual action bar), answered by an action's text or "back".</summary>
+        static void Hold(Cell c)
+        {
+            var actions = c.ContextActions.Where(i => i.IsEnabled).ToList();
+            Platform.Open("context actions", null, null, actions.Select(i => i.Text).Concat(new[] { "back" }),
+                s => { var i = actions.FirstOrDefault(a => a.Text == s); if (i != null) ((IMenuItemController)i).Activate(); });
         }
 
         /// <summary>The pages from the top-level one down to the one shown.</summary>
@@ -213,6 +238,10 @@ namespace PhoneHost
                     break;
                 case ActivityIndicator ai: if (ai.IsRunning) Line(ind, "(working...)"); break;
                 case ListView lv: List(lv, ind); break;
+                case OxyPlot.Xamarin.Forms.PlotView pv:     // the chart's renderer: its title and its slices
+                    Line(ind, "chart " + pv.Model?.Title + ": " + string.Join(" | ", (pv.Model?.Series.OfType<OxyPlot.Series.PieSeries>().SelectMany(ps => ps.Slices)
+                        ?? Enumerable.Empty<OxyPlot.Series.PieSlice>()).Select(sl => sl.Label + " " + sl.Value.ToString("N2"))));
+                    break;
                 case Image im when tapped > 0: Line(ind, "image " + ((im.Source as FileImageSource)?.File ?? "")); break;
                 case Grid g:
                     foreach (var c in g.Children.Select((c, i) => (c, i)).OrderBy(x => Grid.GetRow(x.c)).ThenBy(x => Grid.GetColumn(x.c)).ThenBy(x => x.i))
@@ -275,14 +304,14 @@ namespace PhoneHost
         {
             if (c == null) return;
             int first = _lines.Count;
-            int n = tap != null && c.IsEnabled ? Add(new Target { Tap = tap }) : 0;
+            int n = tap != null && c.IsEnabled ? Add(new Target { Tap = tap, Hold = c.HasContextActions ? () => Hold(c) : (Action)null }) : 0;
             var inner = n > 0 ? ind + "  " : ind;
             switch (c)
             {
                 case TextCell t: Line(inner, string.Join(" | ", new[] { Text(t.Text), Text(t.Detail) }.Where(s => !string.IsNullOrEmpty(s)))); break;
                 case ViewCell v: Visit(v.View, inner); break;
             }
-            if (n > 0) Mark(first, n, ind, "", "(row)");
+            if (n > 0) Mark(first, n, ind, c.HasContextActions ? "(hold)" : "", "(row)");
         }
     }
 }
