@@ -76,6 +76,9 @@ namespace PhoneHost
                     Invoke(RegisterServices);
                 }
             SetApiUrl(apiUrl);
+            // Android's app folder (SpecialFolder.Personal, where SQLiteHelper keeps history.db3) exists; here it
+            // is ~/Documents, which .NET only returns once it exists (else "" and the file lands in the current folder).
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "Documents"));
         }
 
         public static void BeginInvoke(Action a) => _loop.Post(_ => a(), null);
