@@ -178,6 +178,13 @@ namespace PhoneHost
 
         static void Set(Element e, BindableProperty p, object v) => ((IElementController)e).SetValueFromRenderer(p, v);
 
+        /// <summary>A finger in a field: the renderer gives it focus (Focused), again on each tap.</summary>
+        static void Focus(VisualElement v)
+        {
+            ((IElementController)v).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+            ((IElementController)v).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+        }
+
         /// <summary>Prints one element and its children, numbering what can be used.</summary>
         static void Visit(Element e, string ind)
         {
@@ -193,7 +200,7 @@ namespace PhoneHost
             {
                 case Label l: Line(ind, LabelText(l)); break;
                 case Entry en:
-                    Line(ind, "[" + Add(new Target { Type = s => Set(en, Entry.TextProperty, s) }) + "] [" + en.Placeholder + ": "
+                    Line(ind, "[" + Add(new Target { Type = s => Set(en, Entry.TextProperty, s), Tap = () => Focus(en) }) + "] [" + en.Placeholder + ": "
                         + (en.IsPassword ? new string('*', en.Text?.Length ?? 0) : en.Text) + "]" + off);
                     break;
                 case Button b:
