@@ -56,7 +56,7 @@ namespace ApiServer
         Res Route(Req r)
         {
             string a = r.Arg(0).ToLowerInvariant(), b = r.Arg(1).ToLowerInvariant(), c = r.Arg(2).ToLowerInvariant(), m = r.Method;
-            _sessions.TryGetValue(r.Cookie ?? "", out var sessionLogin);
+            var sessionLogin = SessionLogin(r.Cookie);
             var session = _users.FirstOrDefault(u => u.Login == sessionLogin);
             var (wrapUser, wrapPwd) = Wrap(r.Auth);
 
@@ -132,11 +132,22 @@ namespace ApiServer
             return NewSession(J(UserBody(u)), u);
         }
 
+        // The session is signed rather than kept in memory, so it outlives a restart of this stand-in as the
+        // real API's sessions outlive an outage (the app keeps its cookie and queued donations wait for the server).
+        static readonly byte[] SessionKey = System.Text.Encoding.UTF8.GetBytes("NFP API stand-in sessions");
+
+        static string Sign(string s) => Convert.ToHexString(System.Security.Cryptography.HMACSHA256.HashData(SessionKey, System.Text.Encoding.UTF8.GetBytes(s)));
+
+        static string SessionLogin(string cookie)
+        {
+            var i = cookie?.LastIndexOf('.') ?? -1;
+            return i > 0 && Sign(cookie.Substring(0, i)) == cookie.Substring(i + 1) ? cookie.Substring(0, cookie.IndexOf('.')) : null;
+        }
+
         Res NewSession(Res res, User u)
         {
-            var token = Guid.NewGuid().ToString("N");
-            _sessions[token] = u.Login;
-            return res.With("Set-Cookie", $"FedAuth={token}; Path=/");
+            var token = u.Login + "." + Guid.NewGuid().ToString("N");
+            return res.With("Set-Cookie", $"FedAuth={token}.{Sign(token)}; Path=/");
         }
 
         UsuarioEntity UserBody(User u) => new UsuarioEntity

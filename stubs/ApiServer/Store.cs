@@ -61,7 +61,6 @@ namespace ApiServer
         List<Estab> _estabs;
         readonly List<Act> _acts = new List<Act>();
         readonly List<CPFDonationModel> _periodos = new List<CPFDonationModel>();
-        readonly Dictionary<string, string> _sessions = new Dictionary<string, string>();
         long _nextId = 1, _nextMov = 1;
 
         public static Store Load(string path)
