@@ -108,8 +108,7 @@ namespace Symelix.NFP.App.ViewModels
 					// Strips everything up to the last '?', leaving only the query string of
 					// name=value pairs.
 					Regex rgx = new Regex(@"^.*\?");
-					data = rgx.Replace(data, string.Empty);
-					var properties = GetPropertiesNFCe(data);
+					var properties = GetPropertiesNFCe(rgx.Replace(data, string.Empty));
 
 					if (properties?.Count > 0)
 					{
@@ -138,6 +137,11 @@ namespace Symelix.NFP.App.ViewModels
 							{
 								await PushPageAsync("DadosCupomPage", data);
 							}
+						}
+						else
+						{
+							// No "p": the query names its fields (chNFe, dhEmi, vNF), which the receipt data page reads.
+							await PushPageAsync("DadosCupomPage", data);
 						}
 					}
 				}
