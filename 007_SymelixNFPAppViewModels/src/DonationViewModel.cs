@@ -520,7 +520,7 @@ namespace Symelix.NFP.App.ViewModels
 
                     if (Chave == null || date == null)
                     {
-                        await PopPage();
+                        // No PopPage here: no date was read, so FromQRCodeData tells and closes the page.
                         return;
                     }
 
@@ -538,7 +538,7 @@ namespace Symelix.NFP.App.ViewModels
                     else
                     {
                         await ShowMessage("O QR code apresentado contém dados inválidos.");
-                        await PopPage();
+                        // FromQRCodeData closes the page (no date was read).
                         return;
                     }
                     
@@ -570,7 +570,7 @@ namespace Symelix.NFP.App.ViewModels
             }
             catch
             {
-                await PopPage();
+                // FromQRCodeData closes the page when no date was read.
                 return;
             }
         }
