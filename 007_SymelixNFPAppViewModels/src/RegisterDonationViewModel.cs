@@ -149,17 +149,10 @@ namespace Symelix.NFP.App.ViewModels
             {
                 SetProperty(ref _selected_organization, value, onChanged: () =>
                 {
-                    // An inactive organization is dropped after the change was already raised, so
-                    // bindings may still show it; IsOrganizationSelected is only raised for
-                    // accepted values.
-                    if (_selected_organization?.Status == false)
-                    {
-                        _selected_organization = null;
-                    }
-                    else
-                    {
-                        OnPropertyChanged(nameof(IsOrganizationSelected));
-                    }
+                    // An inactive organization stays selected, so that Donate tells the user it is
+                    // inactive (dropping it here, after validation ran, left CanDonate true with no
+                    // organization).
+                    OnPropertyChanged(nameof(IsOrganizationSelected));
                 });
             }
         }
