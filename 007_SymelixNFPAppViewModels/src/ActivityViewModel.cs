@@ -293,9 +293,9 @@ namespace Symelix.NFP.App.ViewModels
                         await PushPageAsync("ReceiptDetailPage", ID);
                         break;
                     case TipoAtividadeEnum.Doacao:
-                        // Donations not yet authorised open a cached detail page instead of the
-                        // live one.
-                        if (Status == CupomStatusEnum.OK)
+                        // Donations still in the local queue (QUEUED or ERROR) open a cached detail
+                        // page; the server's (no local status) open the live one.
+                        if (Status != CupomStatusEnum.QUEUED && Status != CupomStatusEnum.ERROR)
                             await PushPageAsync("DonationDetailPage", ID);
                         else
                             await PushPageAsync("CachedDonationDetailPage", ID);
