@@ -293,9 +293,9 @@ namespace Symelix.NFP.App.ViewModels
                         await PushPageAsync("ReceiptDetailPage", ID);
                         break;
                     case TipoAtividadeEnum.Doacao:
-                        // Donations still queued on the phone (QUEUED / ERROR) open the cached
-                        // detail page; those from the server come with no status (UNKNOWN).
-                        if (Status == CupomStatusEnum.OK || Status == CupomStatusEnum.UNKNOWN)
+                        // Donations still in the local queue (QUEUED or ERROR) open a cached detail
+                        // page; the server's (no local status) open the live one.
+                        if (Status != CupomStatusEnum.QUEUED && Status != CupomStatusEnum.ERROR)
                             await PushPageAsync("DonationDetailPage", ID);
                         else
                             await PushPageAsync("CachedDonationDetailPage", ID);
