@@ -87,11 +87,12 @@ namespace Symelix.NFP.App.ViewModels
             try
             {
                 var movements = await _service.GetLastTransactionsAsync(CancellationToken.None);
-                List = new ObservableCollection<TransactionViewModel>(
-                    (movements ?? Enumerable.Empty<MovimentacaoEntity>()).OrderByDescending(m => m.TimeStamp)
-                        .Select(m => new TransactionViewModel(m)));
-                for (int i = 0; i < List.Count; i++)
-                    List[i].ShowDate = i == 0 || List[i].Data.Date != List[i - 1].Data.Date;
+                var items = (movements ?? Enumerable.Empty<MovimentacaoEntity>()).OrderByDescending(m => m.TimeStamp)
+                    .Select(m => new TransactionViewModel(m)).ToList();
+                // The date is shown once, on the first movement of each day.
+                for (int i = 0; i < items.Count; i++)
+                    items[i].ShowDate = i == 0 || items[i].Data.Date != items[i - 1].Data.Date;
+                List = new ObservableCollection<TransactionViewModel>(items);
                 TransactionsLoaded = movements != null;
             }
             catch (Exception ex)

@@ -44,7 +44,7 @@ namespace NFP.Tests
 
         static Page Top(INavigation nav) => Platform.Invoke(() => nav.NavigationStack.Last());
         static Task<string[]> Run(Command command, object arg, params string[] answers) =>
-            AppFixture.Dialogs(() => { command.Execute(arg); return Task.CompletedTask; }, answers);
+            AppFixture.Dialogs(() => command.Execute(arg), answers);
 
         [Fact]
         public async Task StatementAsksThePasswordAgainThenShowsBalanceAndMovements()
@@ -81,7 +81,7 @@ namespace NFP.Tests
             Assert.Equal(("Banco do Brasil", "1234", "56789"), (vm.SelectedBank, vm.Agencia, vm.Conta));
 
             Platform.Invoke(() => page.LogicalDescendants().OfType<Entry>().Single(e => e.Placeholder == "Valor").Text = "30,00");
-            Assert.Equal(new[] { "Transferência efetuada." }, await AppFixture.Dialogs(() => { AppFixture.Tap(page, "Transferir"); return Task.CompletedTask; }, "OK"));
+            Assert.Equal(new[] { "Transferência efetuada." }, await AppFixture.Dialogs(() => AppFixture.Tap(page, "Transferir"), "OK"));
             AppFixture.WaitFor(() => list.List?.FirstOrDefault()?.Valor == -30m && !list.LoadingUserBalance);
             Assert.Equal(before - 30m, list.UserBalance);
             Assert.IsType<HomePage>(Top(nav));
@@ -242,7 +242,7 @@ namespace NFP.Tests
             AppFixture.Tap(page, "Alterar");
             AppFixture.WaitFor(() => nav.NavigationStack.Last() is EditDoacaoCPFPage);
             Platform.Invoke(() => vm.SelectedOrganization = new PhilanthropicOrganizationViewModel { CNPJ = "09345678000180", Status = true });
-            var shown = await AppFixture.Dialogs(() => { AppFixture.Tap(Top(nav), "Confirmar Doação Automática"); return Task.CompletedTask; }, "OK");
+            var shown = await AppFixture.Dialogs(() => AppFixture.Tap(Top(nav), "Confirmar Doação Automática"), "OK");
             Assert.StartsWith("A doação automática de todos os cupons cadastrados no seu CPF passará a valer", Assert.Single(shown));
             AppFixture.WaitFor(() => Top(nav) == page);
             AppFixture.WaitFor(() => !vm.IsBusy && vm.ShowNextDonation);

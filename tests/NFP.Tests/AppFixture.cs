@@ -53,6 +53,9 @@ namespace NFP.Tests
             return Platform.Shown.Skip(before).Select(p => p.Message).ToArray();
         }
 
+        public static Task<string[]> Dialogs(Action action, params string[] answers) =>
+            Dialogs(() => { action(); return Task.CompletedTask; }, answers);
+
         /// <summary>
         /// Waits, with the main thread idle, until the condition holds (read on the main thread).
         /// </summary>

@@ -47,17 +47,6 @@ namespace NFP.Tests
             return Platform.Invoke(() => (T)Nav.NavigationStack.Last());
         }
 
-        /// <summary>The dialogs shown while the action and what it started ran.</summary>
-        static async Task<string[]> Messages(Func<Task> action)
-        {
-            var before = Platform.Shown.Count;
-            await Platform.RunAsync(action);
-            Platform.WaitIdle();
-            return Platform.Shown.Skip(before).Select(p => p.Message).ToArray();
-        }
-
-        static Task<string[]> Messages(Action action) => Messages(() => { action(); return Task.CompletedTask; });
-
         /// <summary>An access key of this month with its check digit (model 65 NFC-e, 59 CF-e-SAT).</summary>
         static string Key(string cnpj, string model, int number)
         {
@@ -124,7 +113,7 @@ namespace NFP.Tests
         {
             await Platform.RunAsync(() => Nav.PushAsync(new ListaAtividadesPage()));
             Top<ListaAtividadesPage>();
-            var messages = await Messages(() => new DonationListViewModel().ReadQRCodeData("CFe" + Key("44700123000100", "59", 1) + "|2026XX01|1.00||x"));
+            var messages = await AppFixture.Dialogs(() => new DonationListViewModel().ReadQRCodeData("CFe" + Key("44700123000100", "59", 1) + "|2026XX01|1.00||x"));
             AppFixture.WaitFor(() => Nav.NavigationStack.Last() is ListaAtividadesPage);
             Assert.Equal(new[] { "O QR code apresentado contém dados inválidos.", "Dados lidos não correspondem a um QR Code válido." }, messages);
         }
@@ -150,7 +139,7 @@ namespace NFP.Tests
             var (page, vm) = Open<DoacaoManualChaveAcessoPage>(m => m.ChaveAcessoCommand);
             var key = Key("33214567000110", "65", ++_receipt);
             Platform.Invoke(() => { vm.Chave = key.Substring(0, 43) + (key[43] == '9' ? '0' : (char)(key[43] + 1)); vm.SelectedOrganization = vm.Favorites[0]; });
-            Assert.Equal(new[] { "Chave de Acesso inválida." }, await Messages(() => vm.DonateChaveAcessoCommand.Execute(null)));
+            Assert.Equal(new[] { "Chave de Acesso inválida." }, await AppFixture.Dialogs(() => vm.DonateChaveAcessoCommand.Execute(null)));
             Assert.Empty(Queue());
         }
 
@@ -162,7 +151,7 @@ namespace NFP.Tests
             var coo = Platform.Invoke(() => page.LogicalDescendants().OfType<Entry>().First(e => e.Placeholder == "COO"));
             Assert.True(coo.Behaviors.OfType<RequiredFieldBehavior>().Single().ShowNotification);
             Assert.False(Platform.Invoke(() => page.LogicalDescendants().OfType<Button>().Single(b => b.Text == "Doar").IsEnabled));
-            Assert.Equal(new[] { "Preencha os campos destacados." }, await Messages(() => vm.DonateCommand.Execute(null)));
+            Assert.Equal(new[] { "Preencha os campos destacados." }, await AppFixture.Dialogs(() => vm.DonateCommand.Execute(null)));
         }
 
         [Fact]
@@ -199,7 +188,7 @@ namespace NFP.Tests
                 var (page, vm) = Typed("Cupom Fiscal", "69874512000183", ++_receipt);
                 await Platform.RunAsync(() => vm.GetFavorites(true));
                 Platform.Invoke(() => vm.SelectedOrganization = vm.Favorites.Single(f => !f.Status));
-                Assert.Equal(new[] { "A entidade selecionada está inativa na NFP." }, await Messages(() => AppFixture.Tap(page, "Doar")));
+                Assert.Equal(new[] { "A entidade selecionada está inativa na NFP." }, await AppFixture.Dialogs(() => AppFixture.Tap(page, "Doar")));
                 Assert.Empty(Queue());
             }
             finally { await Platform.RunAsync(() => inactive.RemoveFromFavorites()); }
