@@ -22,8 +22,7 @@ namespace Symelix.NFP.App.Base
                 var properties = new Dictionary<string, string>
                     {
                         { "StackTrace", ex.StackTrace },
-                        { "Message", ex.Message},
-                        { "Fatal", fatal.ToString() }
+                        { "Message", ex.Message}
                     };
 
                 // A null ex throws inside the try and is silently dropped, so nothing is reported.

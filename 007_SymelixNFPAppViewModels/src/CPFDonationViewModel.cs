@@ -38,7 +38,10 @@ namespace Symelix.NFP.App.ViewModels
 		{
 			get => _current_donation;
 
-			set => SetProperty(ref _current_donation, value);
+			set => SetProperty(ref _current_donation, value, nameof(CurrentDonation), () =>
+			{
+				this.OnPropertyChanged(nameof(CanCancelCurrent));
+			});
 		}
 
 		public CPFDonationModel NextDonation

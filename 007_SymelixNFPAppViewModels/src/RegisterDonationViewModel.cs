@@ -396,8 +396,7 @@ namespace Symelix.NFP.App.ViewModels
             }
             else if (property_name == nameof(DataNota))
             {
-                // Field validation runs only when the date is valid, so CanDonate keeps its
-                // previous value while the date is wrong.
+                // Field validation runs only when the date is valid; a wrong date disables Doar.
                 IsReceiptDateValid = IsDonationDateValid(DataNota);
                 if (IsReceiptDateValid)
                 {
@@ -406,6 +405,7 @@ namespace Symelix.NFP.App.ViewModels
                 }
                 else
                 {
+                    CanDonate = false;
                     ShowErrorDateInvalid = true;
                 }                
             }
@@ -419,6 +419,7 @@ namespace Symelix.NFP.App.ViewModels
                 }
                 else
                 {
+                    CanDonate = false;
                     TextErrorCNPJEstabelecimentoIvalid = "CNPJ Inválido.";
                 }
             }

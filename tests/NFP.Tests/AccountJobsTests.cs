@@ -238,6 +238,8 @@ namespace NFP.Tests
             var vm = (CPFDonationViewModel)page.BindingContext;
             AppFixture.WaitFor(() => !vm.IsBusy && vm.ShowCurrentDonation);
             Assert.Equal(("Indeterminado", "11222333000181", false), (vm.CurrentDonationPeriod, vm.CurrentDonationEntity.CNPJ, vm.ShowNextDonation));
+            Func<bool> cancelShown = () => Platform.Invoke(() => page.LogicalDescendants().OfType<Button>().First(b => b.Text == "Cancelar").IsVisible);
+            Assert.True(cancelShown());
 
             AppFixture.Tap(page, "Alterar");
             AppFixture.WaitFor(() => nav.NavigationStack.Last() is EditDoacaoCPFPage);
@@ -251,7 +253,7 @@ namespace NFP.Tests
 
             await Run(vm.CancelCommand, vm.NextDonation, "Sim");
             AppFixture.WaitFor(() => !vm.IsBusy && !vm.ShowNextDonation && vm.ShowCurrentDonation);
-            Assert.Equal("Não foi possível cancelar a doação automática de cupons com CPF.", (await Run(vm.CancelCommand, vm.CurrentDonation, "Sim", "OK")).Last());
+            Assert.False(cancelShown());     // the current donation ends this month: it can no longer be cancelled
         }
     }
 }

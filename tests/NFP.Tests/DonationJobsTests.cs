@@ -155,6 +155,21 @@ namespace NFP.Tests
         }
 
         [Fact]
+        public void DateOrCnpjTurnedInvalidDisablesDoar()
+        {
+            var (page, vm) = Typed("Cupom Fiscal", "69874512000183", ++_receipt);
+            Func<bool> doar = () => Platform.Invoke(() => page.LogicalDescendants().OfType<Button>().Single(b => b.Text == "Doar").IsEnabled);
+            Assert.True(doar());
+            var date = Platform.Invoke(() => page.LogicalDescendants().OfType<DatePicker>().Single());
+            Platform.Invoke(() => date.Date = DateTime.Today.AddMonths(-3));
+            Assert.False(doar());
+            Platform.Invoke(() => date.Date = DateTime.Today);
+            Assert.True(doar());
+            Type(page, "CNPJ do Estabelecimento", "47586912000151");
+            Assert.False(doar());
+        }
+
+        [Fact]
         public async Task CharityIsFoundByCnpjAndMadeFavourite()
         {
             var (page, vm) = Open<DadosCupomManualPage>(m => m.CupomFiscalCommand);
