@@ -6,6 +6,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -66,6 +67,12 @@ namespace PhoneHost
             lock (_sync)
                 if (_loop == null)
                 {
+                    // The phone's locale on every thread: pt-BR, with the two decimals of its culture
+                    // data for "N" (this machine's ICU data gives three).
+                    var culture = (CultureInfo)CultureInfo.GetCultureInfo("pt-BR").Clone();
+                    culture.NumberFormat.NumberDecimalDigits = 2;
+                    CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = culture;
+                    CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = culture;
                     _loop = new MainLoop();
                     Device.PlatformServices = new Services();
                     Device.SetIdiom(TargetIdiom.Phone);
