@@ -95,8 +95,8 @@ namespace Symelix.NFP.App.ViewModels
 
         /// <summary>
         /// Setting the type also picks the icon glyph and font, so the type must be set after
-        /// construction for the icon to match; receipts use the ionicons font, donations
-        /// FontAwesome.
+        /// construction for the icon to match; receipts and donations use ionicons glyphs
+        /// (PaperOutline, HeartOutline) and so the ionicons font.
         /// </summary>
         public TipoAtividadeEnum ActivityType
         {
@@ -111,6 +111,7 @@ namespace Symelix.NFP.App.ViewModels
                 SetFont("FontAwesome");
                 if (_type == TipoAtividadeEnum.Doacao)
                 {
+                    SetFont("ionicons");
                     Icon = '\uF442'.ToString();
                 }
 

@@ -60,13 +60,23 @@ namespace Symelix.NFP.App.Droid.Fragments
             this.Dismiss();
         }
         /// <summary>
-        /// Every way of closing goes through here. TrySetResult ignores later calls, so only the
-        /// first dismissal sets the result.
+        /// TrySetResult ignores later calls, so only the first dismissal sets the result.
         /// </summary>
         public override void Dismiss()
         {
             base.Dismiss();
             _resultTaskCompletionSource.TrySetResult(_result);
+        }
+
+        /// <summary>
+        /// Every way of closing goes through here, Back and a tap outside too (they do not call
+        /// Dismiss): the sensor stops and the task completes with the recorded result.
+        /// </summary>
+        public override void OnDismiss(IDialogInterface dialog)
+        {
+            base.OnDismiss(dialog);
+            _cancellationSignal?.Cancel();
+            _resultTaskCompletionSource?.TrySetResult(_result);
         }
 
         private CryptoObjectHelper _cryptoObjectHelper = new CryptoObjectHelper();
