@@ -63,6 +63,9 @@ namespace NFP.Tests
             return list;
         }
 
+        static bool DoarEnabled(Page page) => Platform.Invoke(() =>
+            page.LogicalDescendants().OfType<Button>().Single(b => b.Text == "Doar").IsEnabled);
+
         static void Type(Page page, string placeholder, string text) => Platform.Invoke(() =>
             page.LogicalDescendants().OfType<Entry>().First(e => e.Placeholder == placeholder).Text = text);
 
@@ -150,23 +153,22 @@ namespace NFP.Tests
             Type(page, "COO", "");
             var coo = Platform.Invoke(() => page.LogicalDescendants().OfType<Entry>().First(e => e.Placeholder == "COO"));
             Assert.True(coo.Behaviors.OfType<RequiredFieldBehavior>().Single().ShowNotification);
-            Assert.False(Platform.Invoke(() => page.LogicalDescendants().OfType<Button>().Single(b => b.Text == "Doar").IsEnabled));
+            Assert.False(DoarEnabled(page));
             Assert.Equal(new[] { "Preencha os campos destacados." }, await AppFixture.Dialogs(() => vm.DonateCommand.Execute(null)));
         }
 
         [Fact]
         public void DateOrCnpjTurnedInvalidDisablesDoar()
         {
-            var (page, vm) = Typed("Cupom Fiscal", "69874512000183", ++_receipt);
-            Func<bool> doar = () => Platform.Invoke(() => page.LogicalDescendants().OfType<Button>().Single(b => b.Text == "Doar").IsEnabled);
-            Assert.True(doar());
+            var (page, _) = Typed("Cupom Fiscal", "69874512000183", ++_receipt);
+            Assert.True(DoarEnabled(page));
             var date = Platform.Invoke(() => page.LogicalDescendants().OfType<DatePicker>().Single());
             Platform.Invoke(() => date.Date = DateTime.Today.AddMonths(-3));
-            Assert.False(doar());
+            Assert.False(DoarEnabled(page));
             Platform.Invoke(() => date.Date = DateTime.Today);
-            Assert.True(doar());
+            Assert.True(DoarEnabled(page));
             Type(page, "CNPJ do Estabelecimento", "47586912000151");
-            Assert.False(doar());
+            Assert.False(DoarEnabled(page));
         }
 
         [Fact]
