@@ -49,6 +49,9 @@ namespace NFP.Tests
             foreach (var answer in answers)
                 Platform.Answers.Enqueue(answer);
             await Platform.RunAsync(action);
+            // The app's work between two dialogs may run on pool threads, which the main thread's
+            // idleness doesn't see: wait until the answers given have been taken (10 s at most).
+            for (var end = DateTime.UtcNow.AddSeconds(10); !Platform.Answers.IsEmpty && DateTime.UtcNow < end; System.Threading.Thread.Sleep(20)) { }
             Platform.WaitIdle();
             return Platform.Shown.Skip(before).Select(p => p.Message).ToArray();
         }
