@@ -29,9 +29,10 @@ namespace Symelix.NFP.App.Base
             for (int i = 0; i < 12; i++)
             {
                 int num = 0;
-                // A non-digit character adds nothing to the sum rather than failing.
-                if (int.TryParse(tempCnpj[i].ToString(), out num))
-                    soma += num * multiplicador1[i];
+                // A non-digit character fails the check.
+                if (!int.TryParse(tempCnpj[i].ToString(), out num))
+                    return false;
+                soma += num * multiplicador1[i];
             }
 
             int resto = soma % 11;

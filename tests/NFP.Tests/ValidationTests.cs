@@ -39,6 +39,7 @@ namespace NFP.Tests
             Assert.False(UtilValidation.ValidateCPF("00000000000"));
             Assert.True(UtilValidation.ValidateCNPJ("11.222.333/0001-81"));
             Assert.False(UtilValidation.ValidateCNPJ("11222333000182"));
+            Assert.False(UtilValidation.ValidateCNPJ("11.222.333/00A1-81"));     // a letter where a 0 stands
             Assert.Equal("00.000.000/0001-91", "191".FormatCNPJ());
             Assert.Equal("529.982.247-25", UtilValidation.FormatCPF("52998224725"));
             Assert.Equal("abc", UtilValidation.FormatCPF("abc"));
