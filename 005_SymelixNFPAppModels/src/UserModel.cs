@@ -34,12 +34,14 @@ namespace Symelix.NFP.App.Models
         public DateTime LastPasswordLogin { get; set; }
 
         /// <summary>
-        /// Lists are not SQLite columns here, so they may not survive a round trip through the
-        /// table.
+        /// Lists are not SQLite columns, so the table leaves them out; they are kept only in the
+        /// Json copy of the user.
         /// </summary>
+        [Ignore]
         [JsonProperty("permissoes")]
         public List<AutorizacaoEntity> Permissoes { get; set; }
 
+        [Ignore]
         [JsonProperty("alerts")]
         public List<AlertaEntity> Alertas { get; set; }
     }
