@@ -323,7 +323,7 @@ namespace Symelix.NFP.App.Services
                 output.AddRange(documents);
 
                 // Cached donations come first, so they take priority in the returned preview.
-                return output.Take(3).ToList();
+                return output.Take(limite).ToList();
             }
             return output;
         }

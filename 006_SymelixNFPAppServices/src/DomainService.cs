@@ -25,13 +25,8 @@ namespace Symelix.NFP.App.Services
         /// <returns>List of BankModel</returns>
         public async Task<List<BankModel>> GetBanksAsync(bool force_update = false)
         {
-            if (force_update)
-            {
-                // A forced update drops the bank table before the download, so if the request
-                // fails the cache stays empty and this returns null.
-                await LocalDataContext.Instance.RecreateBankTable();
-            }
-            else if (LocalDataContext.Instance.Banks.CountAsync().Result > 0)
+            // A forced update skips the cache and downloads the list again.
+            if (!force_update && LocalDataContext.Instance.Banks.CountAsync().Result > 0)
             {
                 return await LocalDataContext.Instance.Banks.ToListAsync();
             }
@@ -42,13 +37,16 @@ namespace Symelix.NFP.App.Services
                 var banks = JsonConvert.DeserializeObject<List<BancoEntity>>(response.Data);
                 if (banks?.Count > 0)
                 {
+                    // The bank table is dropped only once the new list is in, so a failed
+                    // download keeps the cached banks.
+                    await LocalDataContext.Instance.RecreateBankTable();
                     await LocalDataContext.Instance.SaveAll(banks
                         .Select(l => new BankModel(l))
                         .ToArray());
                     return await LocalDataContext.Instance.Banks.ToListAsync();
                 }
             }
-            return null;
+            return await LocalDataContext.Instance.Banks.ToListAsync();
         }
 
         /// <summary>
@@ -117,16 +115,15 @@ namespace Symelix.NFP.App.Services
         {
             if (!await AreCitiesUpToDate() || force_update)
             {
-                // The city table is dropped before the download, so a failed request leaves no
-                // cities cached.
-                await LocalDataContext.Instance.RecreateCityTable();
-
                 var response = await ExecuteRequest($"/dominios/municipios", null, HttpMethod.Get, null);
                 if (response?.StatusCode == HttpStatusCode.OK)
                 {
                     var cities = JsonConvert.DeserializeObject<List<MunicipioModel>>(response.Data);
                     if (cities?.Count > 0)
                     {
+                        // The city table is dropped only once the new list is in, so a failed
+                        // request keeps the cached cities.
+                        await LocalDataContext.Instance.RecreateCityTable();
                         await LocalDataContext.Instance.SaveAll(cities.ToArray());
                     }
                 }

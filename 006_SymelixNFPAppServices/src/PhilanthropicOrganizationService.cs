@@ -93,14 +93,15 @@ namespace Symelix.NFP.App.Services
         }
 
         /// <summary>
-        /// Reads the whole table, then filters in memory by the logged-in user's CPFCNPJ.
+        /// Reads the whole table, then filters in memory by the logged-in user's CPFCNPJ; with no
+        /// user logged in the list is empty.
         /// </summary>
         public static async Task<List<EntidadeFilantropicaModel>> GetFavoritesFromCache()
         {
             // obtém o usuário logado
             var user = new UserService().CurrentUser;
             // filtra apenas os registros pelo CPFCNPJ do usuário, e retorna como lista
-            var cache = (await LocalDataContext.Instance.FavoritesEntities.ToListAsync()).Where(ef => ef.CPFCNPJUsuario.Equals(user.CPFCNPJ))?.ToList();
+            var cache = (await LocalDataContext.Instance.FavoritesEntities.ToListAsync()).Where(ef => user != null && ef.CPFCNPJUsuario == user.CPFCNPJ)?.ToList();
 
             return cache;
         }
@@ -113,7 +114,7 @@ namespace Symelix.NFP.App.Services
             // obtém o usuário logado
             var user = new UserService().CurrentUser;
             // obtém apenas os registro relacionados ao usuário para limpar
-            var entidades = (await LocalDataContext.Instance.FavoritesEntities.ToListAsync()).Where(ef => ef.CPFCNPJUsuario.Equals(user.CPFCNPJ));
+            var entidades = (await LocalDataContext.Instance.FavoritesEntities.ToListAsync()).Where(ef => user != null && ef.CPFCNPJUsuario == user.CPFCNPJ);
 
             // remove todos os registros
             foreach (var item in entidades)
@@ -169,7 +170,7 @@ namespace Symelix.NFP.App.Services
 
             if (!string.IsNullOrWhiteSpace(municipio))
             {
-                querystring_params.Add($"municipio={municipio}");
+                querystring_params.Add($"municipio={Uri.EscapeDataString(municipio)}");
             }
 
             if (!string.IsNullOrWhiteSpace(area))
@@ -183,7 +184,7 @@ namespace Symelix.NFP.App.Services
 
             if (!string.IsNullOrWhiteSpace(razao_social))
             {
-                querystring_params.Add($"razao={razao_social}");
+                querystring_params.Add($"razao={Uri.EscapeDataString(razao_social)}");
             }
 
             if (pagina > 1)

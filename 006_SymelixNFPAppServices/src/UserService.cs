@@ -426,7 +426,7 @@ namespace Symelix.NFP.App.Services
 
             ServiceResponse response = await this.ExecuteRequest("/users/transferencia", data, HttpMethod.Post, null, "application/json", true);
 
-            if (response.StatusCode == HttpStatusCode.BadRequest || response.StatusCode == HttpStatusCode.Forbidden)
+            if (response?.StatusCode == HttpStatusCode.BadRequest || response?.StatusCode == HttpStatusCode.Forbidden)
             {
                 var message = response.Errors?.FirstOrDefault();
                 if (message != null)
@@ -448,6 +448,7 @@ namespace Symelix.NFP.App.Services
         /// <returns>The authenticate.</returns>
         public static async Task<bool> TryAuthenticate()
         {
+            bool started = false;
             try
             {
                 lock (_auth_lock)
@@ -455,7 +456,7 @@ namespace Symelix.NFP.App.Services
                     if (_trying_authentication)
                         return false;
                     else
-                        _trying_authentication = true;
+                        _trying_authentication = started = true;
                 }
                 var user_service = new UserService();
                 return (await user_service.AutoLogin())?.IsAuthenticated ?? false;
@@ -471,7 +472,9 @@ namespace Symelix.NFP.App.Services
             }
             finally
             {
-                _trying_authentication = false;
+                // Only the caller that started the authentication ends it.
+                if (started)
+                    _trying_authentication = false;
             }
         }
 

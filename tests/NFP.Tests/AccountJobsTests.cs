@@ -8,6 +8,7 @@ using Symelix.NFP.App.Contracts;
 using Symelix.NFP.App.Factories;
 using Symelix.NFP.App.Helpers;
 using Symelix.NFP.App.Models;
+using Symelix.NFP.App.Services;
 using Symelix.NFP.App.ViewModels;
 using Symelix.NFP.App.Views;
 using Symelix.NFP.Entity.Portable;
@@ -112,6 +113,17 @@ namespace NFP.Tests
         {
             var vm = await TransferForm();
             Assert.Equal(new[] { $"Valor abaixo do limite minímo de {25m:N2}." }, await Transfer(vm, () => vm.Amount = 10));
+        }
+
+        [Fact]
+        public async Task BanksStayWhenTheirRefreshFails()
+        {
+            var vm = await TransferForm();
+            var url = BaseService.BaseUrl;
+            BaseService.BaseUrl = "http://127.0.0.1:9/api/v1";     // the server can't be reached
+            try { await Platform.RunAsync(vm.LoadBanks); }
+            finally { BaseService.BaseUrl = url; }
+            Assert.Contains("Bradesco", vm.BankString);
         }
 
         [Fact]
