@@ -134,6 +134,10 @@ namespace Symelix.NFP.App.Services
             {
                 return JsonConvert.DeserializeObject<CPFDonationModel>(response.Data);
             }
+            else if (response?.StatusCode == HttpStatusCode.ServiceUnavailable)
+            {
+                throw new WebException("Não foi possível estabelecer uma conexão com o servidor.");
+            }
             return null;
         }
 
@@ -147,6 +151,10 @@ namespace Symelix.NFP.App.Services
             if (response?.StatusCode == HttpStatusCode.OK)
             {
                 return JsonConvert.DeserializeObject<CPFDonationModel>(response.Data);
+            }
+            else if (response?.StatusCode == HttpStatusCode.ServiceUnavailable)
+            {
+                throw new WebException("Não foi possível estabelecer uma conexão com o servidor.");
             }
             return null;
         }

@@ -306,8 +306,9 @@ namespace Symelix.NFP.App.ViewModels
                         break;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.WriteException(ex, nameof(ShowDetail));
                 return;
             }
             finally

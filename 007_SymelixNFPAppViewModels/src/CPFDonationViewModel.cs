@@ -249,6 +249,7 @@ namespace Symelix.NFP.App.ViewModels
 			// Cleared before the fetch so a failed request leaves no stale donation on screen.
 			CurrentDonation = null;
 			NextDonation = null;
+			bool failed = false;
 
 			try
 			{
@@ -304,15 +305,17 @@ namespace Symelix.NFP.App.ViewModels
 					ShowNextDonation = true;
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
-
+				Logger.WriteException(ex, nameof(GetAutomaticDonation));
+				failed = true;
+				await ShowMessage("Não foi possível consultar a doação automática.", "Mensagem", "OK");
 			}
 			finally
 			{
-				// Runs even after a swallowed exception: with no current or next donation shown,
-				// the edit panel opens with the annual period preselected.
-				if (ShowCurrentDonation == false && ShowNextDonation == false)
+				// With no current or next donation shown, and none failed to load, the edit panel
+				// opens with the annual period preselected.
+				if (!failed && ShowCurrentDonation == false && ShowNextDonation == false)
 				{
 					ShowEditPanel = true;
 					SelectedPeriod = ANUAL;

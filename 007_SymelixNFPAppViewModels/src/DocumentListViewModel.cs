@@ -290,11 +290,11 @@ namespace Symelix.NFP.App.ViewModels
 			// included.
 			var date = DateTime.Today.AddDays(1).ToString("yyyy-MM-dd");
 
-			if ((IDSelectedMonth > 0) && (!String.IsNullOrWhiteSpace(SelectedYear)))
+			// A month with every year ("Todos") has no period either.
+			if ((IDSelectedMonth > 0) && int.TryParse(SelectedYear, out int year))
 			{
 				//Caso a pesquisa anterior a 3 anos seja solicitada
 				var inicioPeriodo = DateTime.Now.AddYears(-3).Year;
-				int year = Convert.ToInt32(SelectedYear);
 				// A year older than three years back yields no query at all, and the caller then
 				// treats the result as an empty list.
 				if (year < inicioPeriodo)
@@ -381,9 +381,8 @@ namespace Symelix.NFP.App.ViewModels
 
 				if ((List?.Count ?? 0) == 0)
 				{
-					// A count of exactly 40000 is rejected by ListDocuments but does not reach
-					// this message, so it falls through to the generic empty-filter text.
-					if (DocumentListCount > 40000)
+					// Counts of 40000 and more are rejected by ListDocuments and told here.
+					if (DocumentListCount >= 40000)
 					{
 						TextMessage = "O período selecionado contém " + DocumentListCount + " documentos fiscais, o que excede o limite permitido de 40000. Favor restringir o período escolhido!";
 						return;
@@ -396,7 +395,7 @@ namespace Symelix.NFP.App.ViewModels
 						
 						// A month later than the current one in the current year is reported as
 						// out of range rather than as simply empty.
-						if ((IDSelectedMonth > actualMonth) && (Convert.ToInt32(SelectedYear) == actualYear))
+						if ((IDSelectedMonth > actualMonth) && (SelectedYear == actualYear.ToString()))
 						{
 							TextMessage = "Período de pesquisa superior ao permitido!";
 							return;

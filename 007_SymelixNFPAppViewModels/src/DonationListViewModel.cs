@@ -168,9 +168,10 @@ namespace Symelix.NFP.App.ViewModels
 				foreach (var fields in data)
 				{
 					var propertie = fields.Split('=');
-					// A pair without '=' throws here, and a repeated name throws on Add; both are
-					// logged and the whole parse returns null.
-					properties.Add(propertie[0], propertie[1]);
+					// A pair without '=' (such as a trailing '&') is skipped, and a repeated name
+					// keeps its last value.
+					if (propertie.Length > 1)
+						properties[propertie[0]] = propertie[1];
 				}
 
 				return properties;

@@ -167,8 +167,8 @@ namespace Symelix.NFP.App.ViewModels
             }
             set
             {
-                // The accepted strings are not all the ones the getter returns: "SAT" maps to SAT
-                // although the getter returns "CF-e-SAT". Unknown values leave Tipo unchanged.
+                // Both "SAT" and the getter's "CF-e-SAT" map to SAT. Unknown values leave Tipo
+                // unchanged.
                 switch (value)
                 {
                     case ("Cupom Fiscal"):
@@ -178,6 +178,7 @@ namespace Symelix.NFP.App.ViewModels
                         Tipo = CupomTipoEnum.NF;
                         break;
                     case "SAT":
+                    case "CF-e-SAT":
                         Tipo = CupomTipoEnum.SAT;
                         break;
                     case "NFC-e":
@@ -357,7 +358,10 @@ namespace Symelix.NFP.App.ViewModels
                 FromModel(doacao);
 
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Logger.WriteException(ex, nameof(GetByID));
+            }
             finally
             {
                 IsBusy = false;
@@ -380,7 +384,10 @@ namespace Symelix.NFP.App.ViewModels
                     FromModel(doacao);
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Logger.WriteException(ex, nameof(GetCachedByID));
+            }
             finally
             {
                 IsBusy = false;
@@ -657,7 +664,10 @@ namespace Symelix.NFP.App.ViewModels
                 for (int i = 0; i < date.Length - 1; i += 2)
                 {
                     string hexValue = date.Substring(i, 2);
-                    int n = int.Parse(hexValue, System.Globalization.NumberStyles.AllowHexSpecifier);
+                    // Text that is not hex gives no date, which FromQRCodeData reports.
+                    int n;
+                    if (!int.TryParse(hexValue, System.Globalization.NumberStyles.AllowHexSpecifier, null, out n))
+                        return string.Empty;
 
 
                     string c = Char.ConvertFromUtf32((int)n);
@@ -681,9 +691,10 @@ namespace Symelix.NFP.App.ViewModels
                 foreach (var field in fields)
                 {
                     var splitedField = field.Split('=');
-                    // Throws on a field without "=" or on a duplicate name; either way it is
-                    // logged and the method returns null.
-                    dict.Add(splitedField[0], splitedField[1]);
+                    // A field without "=" (such as a trailing "&") is skipped, and a repeated
+                    // name keeps its last value.
+                    if (splitedField.Length > 1)
+                        dict[splitedField[0]] = splitedField[1];
                 }
 
                 return dict;

@@ -1,3 +1,4 @@
+using Symelix.NFP.App.Base;
 using Symelix.NFP.App.Contracts;
 using Symelix.NFP.Entity.Portable;
 using System;
@@ -186,8 +187,9 @@ namespace Symelix.NFP.App.ViewModels
                     Gastos = new List<ResumoGastosViewModel>();
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.WriteException(ex, nameof(LoadData));
                 Gastos = new List<ResumoGastosViewModel>();
             }
             finally

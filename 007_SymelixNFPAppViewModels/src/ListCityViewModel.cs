@@ -129,9 +129,12 @@ namespace Symelix.NFP.App.ViewModels
                     return;
                 }
 
-                // ContinueWith gets the same token, so a cancelled delay skips the lookup. The
-                // inner async lambda is not awaited, so its exceptions stay inside its own try
-                // block and do not reach the catches below.
+                // ContinueWith gets the same token, so a cancelled delay skips the lookup, and a
+                // lookup that a newer one has cancelled meanwhile leaves the list and IsBusy to it.
+                // It runs on the caller's (main) thread, which the bound list needs. The inner
+                // async lambda is not awaited, so its exceptions stay inside its own try block and
+                // do not reach the catches below.
+                var token = _token.Token;
                 await Task.Delay(millisecondsDelay: 400, cancellationToken: _token.Token)
                           .ContinueWith(async t =>
                           {
@@ -140,6 +143,8 @@ namespace Symelix.NFP.App.ViewModels
                                   // Accents are removed and the text trimmed before the query, so
                                   // "São Paulo " is sent as "Sao Paulo".
                                   var result = await _service.GetCitiesByNameAsync(UtilValidation.RemoveAccents(CityName.Trim()));
+                                  if (token.IsCancellationRequested)
+                                      return;
 
                                   if (result?.Count > 0)
                                   {
@@ -162,9 +167,10 @@ namespace Symelix.NFP.App.ViewModels
                               }
                               finally
                               {
-                                  IsBusy = false;
+                                  if (!token.IsCancellationRequested)
+                                      IsBusy = false;
                               }
-                          }, _token.Token);
+                          }, _token.Token, TaskContinuationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());
             }
             catch (OperationCanceledException)
             {

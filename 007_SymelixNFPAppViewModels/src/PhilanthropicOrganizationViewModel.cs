@@ -266,11 +266,12 @@ namespace Symelix.NFP.App.ViewModels
 
         /// <summary>
         /// CityName is expected as "Bairro - Cidade" as built by FromModel. With "Centro - Santos",
-        /// Cidade becomes "Santos"; with no hyphen it is empty. A null CityName throws.
+        /// Cidade becomes "Santos", and with "Centro - Embu-Guaçu" "Embu-Guaçu"; with no " - " it
+        /// is empty. A null CityName throws.
         /// </summary>
         internal LastSelectedOrganizationModel ToModel()
         {
-            var cityName = this.CityName.Split('-');
+            var cityName = this.CityName.Split(new[] { " - " }, 2, StringSplitOptions.None);
 
             var model = new LastSelectedOrganizationModel()
             {

@@ -362,9 +362,7 @@ namespace Symelix.NFP.App.ViewModels
             //Data da nota entre o início do período e agora.
             var validDate = (previous_month <= documentDate) && (documentDate <= DateTime.Now);
 
-            // A date exactly on the window start fails this check and sets the deadline message
-            // even though validDate is true for it.
-            if (previous_month >= documentDate)
+            if (previous_month > documentDate)
             {
                 TextErrorDateInvalid = "Prazo para doação excedido - doação deve ser feita até o dia 20 do mês seguinte à emissão do documento fiscal.";
                 return validDate;

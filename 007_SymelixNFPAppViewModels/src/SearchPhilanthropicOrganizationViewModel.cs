@@ -178,8 +178,8 @@ namespace Symelix.NFP.App.ViewModels
                 _loading_more_token?.Cancel();
                 _loading_more_token = new CancellationTokenSource();
 
-                // The page is advanced before the request, so a failed request leaves CurrentPage
-                // one ahead and that page is not fetched again.
+                // The page is advanced before the request and set back when it brings nothing, so
+                // a failed page is fetched again on the next call.
                 CurrentPage++;
                 IsLoadingMore = true;
 
@@ -203,6 +203,10 @@ namespace Symelix.NFP.App.ViewModels
                         List.Add(org);
                     }
 
+                }
+                else
+                {
+                    CurrentPage--;
                 }
             }
             catch (Exception ex)
@@ -243,8 +247,8 @@ namespace Symelix.NFP.App.ViewModels
                     return;
                 }
 
-                // The continuation is async and not awaited itself, so the outer finally clears
-                // IsBusy before the request ends; the inner finally clears it again when it does.
+                // The continuation runs on the caller's (main) thread, which the bound list needs,
+                // and is awaited through Unwrap, so IsBusy stays set until the request ends.
                 await Task.Delay(400, _name_token.Token).
                     ContinueWith(async t =>
                     {
@@ -267,7 +271,7 @@ namespace Symelix.NFP.App.ViewModels
                             IsBusy = false;
                             RefreshingItems = false;
                         }
-                    }, _name_token.Token);
+                    }, _name_token.Token, TaskContinuationOptions.None, TaskScheduler.FromCurrentSynchronizationContext()).Unwrap();
             }
             catch (OperationCanceledException)
             {
@@ -328,7 +332,7 @@ namespace Symelix.NFP.App.ViewModels
                             IsBusy = false;
                             RefreshingItems = false;
                         }
-                    }, _cnpj_token.Token );
+                    }, _cnpj_token.Token, TaskContinuationOptions.None, TaskScheduler.FromCurrentSynchronizationContext()).Unwrap();
             }
             catch (OperationCanceledException)
             {

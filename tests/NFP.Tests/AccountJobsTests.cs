@@ -209,6 +209,16 @@ namespace NFP.Tests
         }
 
         [Fact]
+        public async Task EveryYearWithAMonthListsEveryDocument()
+        {
+            var vm = await History();
+            var all = vm.List.Count;
+            Platform.Invoke(() => { vm.SelectedYear = "Todos"; vm.SelectedMonth = "Nov"; });
+            await Platform.RunAsync(vm.UpdateList);
+            Assert.Equal(all, vm.List?.Count);
+        }
+
+        [Fact]
         public async Task RejectIsRefusedForADonationAndALateReceipt()
         {
             var vm = await History();
@@ -266,6 +276,13 @@ namespace NFP.Tests
             await Run(vm.CancelCommand, vm.NextDonation, "Sim");
             AppFixture.WaitFor(() => !vm.IsBusy && !vm.ShowNextDonation && vm.ShowCurrentDonation);
             Assert.False(cancelShown());     // the current donation ends this month: it can no longer be cancelled
+
+            var url = BaseService.BaseUrl;
+            BaseService.BaseUrl = "http://127.0.0.1:9/api/v1";     // the server can't be reached
+            try { shown = await AppFixture.Dialogs(vm.GetAutomaticDonation, "OK"); }
+            finally { BaseService.BaseUrl = url; }
+            Assert.Equal(new[] { "Não foi possível consultar a doação automática." }, shown);
+            Assert.False(vm.ShowEditPanel);
         }
     }
 }

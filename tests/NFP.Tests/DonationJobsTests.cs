@@ -178,8 +178,11 @@ namespace NFP.Tests
             Assert.Contains(vm.Favorites, f => f.Name == "Amigos do Bem");
             Platform.Invoke(() => vm.SearchOrganizationCommand.Execute(null));
             var tab = (ListarEntidadeCNPJPage)Top<FiltrarEntidadesPage>().Children[3];
+            var listSetOnMain = new System.Collections.Generic.List<bool>();
+            tab.ViewModel.PropertyChanged += (s, e) => { if (e.PropertyName == "List") listSetOnMain.Add(Platform.IsMainThread); };
             Platform.Invoke(() => tab.ViewModel.CNPJ = "0890");
             AppFixture.WaitFor(() => tab.ViewModel.List?.Count == 1);
+            Assert.True(listSetOnMain.Count > 0 && listSetOnMain.All(m => m));     // the bound list changes on the main thread
             Platform.Invoke(() => tab.LogicalDescendants().OfType<ListView>().Single().SelectedItem = tab.ViewModel.List[0]);
             Top<DadosCupomManualPage>();
             var org = vm.SelectedOrganization;
