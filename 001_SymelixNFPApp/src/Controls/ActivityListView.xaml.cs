@@ -189,9 +189,8 @@ namespace Symelix.NFP.App.Controls
                 ListSource = null;
                 await ReloadList?.Invoke();
 
-                // IsLoading feeds the ListView's IsRefreshing through OnIsLoadingChanged, so this
-                // leaves the spinner on until a binding sets IsLoading false.
-                this.IsLoading = true;
+                // The reload is over, so the spinner stops; IsLoading keeps its binding.
+                this.list.IsRefreshing = false;
             }
             else
             {

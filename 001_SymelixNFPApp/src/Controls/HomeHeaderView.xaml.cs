@@ -10,6 +10,8 @@ namespace Symelix.NFP.App.Controls
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HomeHeaderView : ContentView
     {
+        HomeViewModel _view_model;
+
         public HomeHeaderView()
         {
             InitializeComponent();
@@ -17,10 +19,13 @@ namespace Symelix.NFP.App.Controls
 
         protected override void OnBindingContextChanged()
         {
-            // The handler is added on every binding-context change and never removed, so a view
-            // model set twice raises it twice.
-            if (BindingContext is HomeViewModel)
-                (BindingContext as HomeViewModel).PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(ViewModel_PropertyChanged);
+            // The handler moves from the previous view model to the new one, so it is attached
+            // once, to the current one only.
+            if (_view_model != null)
+                _view_model.PropertyChanged -= ViewModel_PropertyChanged;
+            _view_model = BindingContext as HomeViewModel;
+            if (_view_model != null)
+                _view_model.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(ViewModel_PropertyChanged);
 
             base.OnBindingContextChanged();
         }

@@ -54,6 +54,8 @@ namespace Symelix.NFP.App.Views
                 await ScannerHelper.Open(this);
             });
 
+            // Kept while other pages are on top; unsubscribed first so it is subscribed only once.
+            MessagingCenter.Unsubscribe<BaseViewModel>(this, "updateDomains");
             MessagingCenter.Subscribe<BaseViewModel>(this, "updateDomains", async (vm) => await ViewModel.LoadDomains());
 
             // Sent after the subscriptions above, so any handler that sends read_QRCode in
