@@ -135,7 +135,8 @@ namespace Symelix.NFP.App.Droid.Fragments
         }
 
         /// <summary>
-        /// Success is shown for 300 ms before the result is recorded and the dialog dismissed.
+        /// Success is shown for 300 ms before the result is recorded and the dialog dismissed, on
+        /// the UI thread that delivered the callback.
         /// </summary>
         public void NotifySuccess()
         {
@@ -147,7 +148,7 @@ namespace Symelix.NFP.App.Droid.Fragments
             {
                 _result = BiometricsAuthenticationResult.Success;
                 this.Dismiss();
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
 
         }
 

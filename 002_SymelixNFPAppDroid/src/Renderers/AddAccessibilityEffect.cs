@@ -42,6 +42,9 @@ namespace Symelix.NFP.App.Droid.Renderers
 
         protected override void OnElementPropertyChanged(PropertyChangedEventArgs args)
         {
+            // As in OnAttached, an element with no native Control is skipped.
+            if (Control == null)
+                return;
             if(args.PropertyName == AccessibilityEffect.AccessibilityLabelProperty.PropertyName)
             {
                 // After one property is handled the method returns, because each change event

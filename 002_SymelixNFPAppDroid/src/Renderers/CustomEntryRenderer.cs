@@ -19,10 +19,9 @@ namespace Symelix.NFP.App.Droid.Renderers
 
             try
             {
-                // If the font asset is missing, the exception skips the hint colour too, because
-                // both lines share one try.
-                _control.Typeface = Typeface.CreateFromAsset(Forms.Context.Assets, e.NewElement.FontFamily + ".ttf");
+                // The hint colour is set first, so a missing font asset does not skip it.
                 _control.SetHintTextColor(_control.TextColors);
+                _control.Typeface = Typeface.CreateFromAsset(Forms.Context.Assets, e.NewElement.FontFamily + ".ttf");
             }
             catch (Exception) { }
         }

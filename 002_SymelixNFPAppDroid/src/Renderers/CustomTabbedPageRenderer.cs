@@ -39,6 +39,7 @@ namespace Symelix.NFP.App.Droid.Renderers
         Animation _open_anim;
         Animation _close_anim;
         bool _opened;
+        Controls.ActionPage _action_page;
         private static int s_id;
 
         public Controls.ActionPage CurrentActionPage => Element.CurrentPage as Controls.ActionPage;
@@ -60,12 +61,14 @@ namespace Symelix.NFP.App.Droid.Renderers
         {
             if (e.PropertyName.Equals("CurrentPage"))
             {
-                if (CurrentActionPage != null)
+                // The handler moves from the previous action page to the current one, so only the
+                // page shown rebuilds the overlay.
+                if (_action_page != null)
+                    _action_page.ActionItemsUpdated -= CurrentActionPage_ActionItemsUpdated;
+                _action_page = CurrentActionPage;
+                if (_action_page != null)
                 {
-                    // Removing the handler before adding it means returning to the same page never
-                    // attaches it twice.
-                    CurrentActionPage.ActionItemsUpdated -= CurrentActionPage_ActionItemsUpdated;
-                    CurrentActionPage.ActionItemsUpdated += CurrentActionPage_ActionItemsUpdated;
+                    _action_page.ActionItemsUpdated += CurrentActionPage_ActionItemsUpdated;
                 }
                 SetupInterface();
 
@@ -74,6 +77,13 @@ namespace Symelix.NFP.App.Droid.Renderers
         }
 
         private void CurrentActionPage_ActionItemsUpdated() => SetupInterface();
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && _action_page != null)
+                _action_page.ActionItemsUpdated -= CurrentActionPage_ActionItemsUpdated;
+            base.Dispose(disposing);
+        }
 
         /// <summary>
         /// After base layout, the overlay is measured and laid out over the renderer's full bounds,
@@ -230,12 +240,15 @@ namespace Symelix.NFP.App.Droid.Renderers
 
                 var texto = linear_layout.FindViewById<TextView>(Resource.Id.textview);
                 texto.Text = item.Text;
-                // The label runs the command without a CanExecute check, then rebuilds the
-                // interface.
+                // Like the button beside it, the label runs the command only if CanExecute
+                // returns true, then rebuilds the interface.
                 texto.Click += (s, e) =>
                 {
-                    item.Command?.Execute(null);
-                    SetupInterface();
+                    if (item.Command?.CanExecute(null) == true)
+                    {
+                        item.Command.Execute(null);
+                        SetupInterface();
+                    }
                 };
 
                 var lp = new RelativeLayout.LayoutParams(RelativeLayout.LayoutParams.WrapContent, RelativeLayout.LayoutParams.WrapContent);

@@ -21,7 +21,9 @@ namespace Symelix.NFP.App.Droid.Renderers
             var view = base.GetCellCore(item, convertView, parent, context);
             
             // Touch drives the drag. Attaching to the window inserts the action views into the
-            // parent.
+            // parent. A recycled view already has the handlers, so they are removed first.
+            view.Touch -= Cell_Touch;
+            view.ViewAttachedToWindow -= Cell_ViewAttachedToWindow;
             view.Touch += Cell_Touch;
             view.ViewAttachedToWindow += Cell_ViewAttachedToWindow;
 
@@ -58,10 +60,13 @@ namespace Symelix.NFP.App.Droid.Renderers
             set;
         } = 0;
 
+        // Set once a drag has run its action, so the rest of that drag does not run it again.
+        bool _executed;
+
         /// <summary>
         /// deltaX uses the StartX from the previous Down. For example, Down at x=200 and Move at
-        /// x=80 give deltaX -120, past the threshold, so the left action runs. A Move at x=150
-        /// gives -50, which only shifts the views.
+        /// x=80 give deltaX -120, past the threshold, so the left action runs, once per drag. A
+        /// Move at x=150 gives -50, which only shifts the views.
         /// </summary>
         public void OnTouch(View v, MotionEvent e)
         {
@@ -73,6 +78,7 @@ namespace Symelix.NFP.App.Droid.Renderers
                 case MotionEventActions.Down:
                     StartX = e.GetX();
                     EndX = 0;
+                    _executed = false;
                     break;
 
                 case MotionEventActions.Move:
@@ -80,7 +86,9 @@ namespace Symelix.NFP.App.Droid.Renderers
 
                     if (global::System.Math.Abs(deltaX) > 100)
                     {
-                        ExecuteActions(deltaX);
+                        if (!_executed)
+                            ExecuteActions(deltaX);
+                        _executed = true;
                     }
                     else
                     {
@@ -153,11 +161,12 @@ namespace Symelix.NFP.App.Droid.Renderers
 
         /// <summary>
         /// This applies only when the parent is a LinearLayout. The parent is forced horizontal,
-        /// and the left and then right action views are appended after the cell.
+        /// and the left and then right action views are appended after the cell, once: a view
+        /// attached again to the same parent keeps them.
         /// </summary>
         private void Cell_ViewAttachedToWindow(object sender, View.ViewAttachedToWindowEventArgs e)
         {
-            if (e.AttachedView.Parent is LinearLayout viewGroup)
+            if (e.AttachedView.Parent is LinearLayout viewGroup && LeftActionView?.Parent != viewGroup)
             {
                 Parent = viewGroup;
                 viewGroup.Orientation = Orientation.Horizontal;
