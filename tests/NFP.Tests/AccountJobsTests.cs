@@ -8,7 +8,6 @@ using Symelix.NFP.App.Contracts;
 using Symelix.NFP.App.Factories;
 using Symelix.NFP.App.Helpers;
 using Symelix.NFP.App.Models;
-using Symelix.NFP.App.Services;
 using Symelix.NFP.App.ViewModels;
 using Symelix.NFP.App.Views;
 using Symelix.NFP.Entity.Portable;
@@ -119,10 +118,7 @@ namespace NFP.Tests
         public async Task BanksStayWhenTheirRefreshFails()
         {
             var vm = await TransferForm();
-            var url = BaseService.BaseUrl;
-            BaseService.BaseUrl = "http://127.0.0.1:9/api/v1";     // the server can't be reached
-            try { await Platform.RunAsync(vm.LoadBanks); }
-            finally { BaseService.BaseUrl = url; }
+            await AppFixture.Unreachable(() => Platform.RunAsync(vm.LoadBanks));
             Assert.Contains("Bradesco", vm.BankString);
         }
 
@@ -277,10 +273,7 @@ namespace NFP.Tests
             AppFixture.WaitFor(() => !vm.IsBusy && !vm.ShowNextDonation && vm.ShowCurrentDonation);
             Assert.False(cancelShown());     // the current donation ends this month: it can no longer be cancelled
 
-            var url = BaseService.BaseUrl;
-            BaseService.BaseUrl = "http://127.0.0.1:9/api/v1";     // the server can't be reached
-            try { shown = await AppFixture.Dialogs(vm.GetAutomaticDonation, "OK"); }
-            finally { BaseService.BaseUrl = url; }
+            await AppFixture.Unreachable(async () => shown = await AppFixture.Dialogs(vm.GetAutomaticDonation, "OK"));
             Assert.Equal(new[] { "Não foi possível consultar a doação automática." }, shown);
             Assert.False(vm.ShowEditPanel);
         }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using api::ApiServer;
 using PhoneHost;
+using Symelix.NFP.App.Services;
 using Symelix.NFP.App.ViewModels;
 using Xamarin.Forms;
 using Xunit;
@@ -58,6 +59,17 @@ namespace NFP.Tests
 
         public static Task<string[]> Dialogs(Action action, params string[] answers) =>
             Dialogs(() => { action(); return Task.CompletedTask; }, answers);
+
+        /// <summary>
+        /// Runs the action with the app pointed at a port where nothing listens: the server can't be reached.
+        /// </summary>
+        public static async Task Unreachable(Func<Task> action)
+        {
+            var url = BaseService.BaseUrl;
+            BaseService.BaseUrl = "http://127.0.0.1:9/api/v1";
+            try { await action(); }
+            finally { BaseService.BaseUrl = url; }
+        }
 
         /// <summary>
         /// Waits, with the main thread idle, until the condition holds (read on the main thread).

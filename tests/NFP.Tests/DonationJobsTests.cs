@@ -217,17 +217,14 @@ namespace NFP.Tests
         [Fact]
         public async Task QueuedDonationWaitsForTheServer()
         {
-            var url = BaseService.BaseUrl;
-            BaseService.BaseUrl = "http://127.0.0.1:9/api/v1";     // the server can't be reached
-            try
+            await AppFixture.Unreachable(async () =>
             {
                 var (page, _) = Typed("Cupom Fiscal", "47586912000150", ++_receipt);
                 AppFixture.Tap(page, "Doar");
                 Top<DonationResultPage>();
                 Assert.Equal(CupomStatusEnum.QUEUED, Queue().Single().Status);
                 Assert.Contains((await Activities()).List, a => a.StatusDocumento == "Aguardando conexão com a internet.");
-            }
-            finally { BaseService.BaseUrl = url; }
+            });
             Platform.Invoke(() => MessagingCenter.Send<BaseViewModel>(new MainViewModel(), "donate"));
             AppFixture.WaitFor(() => Queue().Length == 0);
         }
