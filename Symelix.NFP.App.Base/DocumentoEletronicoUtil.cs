@@ -155,13 +155,13 @@ namespace Symelix.NFP.App.Base {
 
       string _valor = ChaveAcesso.Trim().Substring(20, 2);
 
-      int _tp = 0;
+      int _tipo = 0;
 
       // An unparsable value leaves 0, which is INDEFINIDO; numbers outside the enum still cast
       // without error.
-      int.TryParse(_valor, out _tp);
+      int.TryParse(_valor, out _tipo);
 
-      return (TipoDocumentoEletronicoEnum)_tp;
+      return (TipoDocumentoEletronicoEnum)_tipo;
     }
 
   }
