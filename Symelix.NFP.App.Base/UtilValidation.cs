@@ -28,11 +28,11 @@ namespace Symelix.NFP.App.Base
 
             for (int i = 0; i < 12; i++)
             {
-                int num = 0;
+                int algarismo = 0;
                 // A non-digit character fails the check.
-                if (!int.TryParse(tempCnpj[i].ToString(), out num))
+                if (!int.TryParse(tempCnpj[i].ToString(), out algarismo))
                     return false;
-                soma += num * multiplicador1[i];
+                soma += algarismo * multiplicador1[i];
             }
 
             int resto = soma % 11;
@@ -50,9 +50,9 @@ namespace Symelix.NFP.App.Base
 
             for (int i = 0; i < 13; i++)
             {
-                int num = 0;
-                if (int.TryParse(tempCnpj[i].ToString(), out num))
-                    soma += num * multiplicador2[i];
+                int algarismo = 0;
+                if (int.TryParse(tempCnpj[i].ToString(), out algarismo))
+                    soma += algarismo * multiplicador2[i];
             }
 
             resto = soma % 11;
