@@ -82,22 +82,20 @@ namespace Symelix.NFP.App.Base
             if (!expression.IsMatch(cpf))
                 return false;
 
-            string CPF = cpf;
-
             // Only the all-zero sequence is rejected here; other repeated-digit sequences go
             // through the digit check.
-            if (CPF.Equals("00000000000"))
+            if (cpf.Equals("00000000000"))
                 return false;
 
             int soma1 = 0;
             int resultado1 = 0;
 
             // Weights 10 down to 2 over the first nine digits.
-            soma1 = (int.Parse(CPF.Substring(0, 1)) * 10) + (int.Parse(CPF.Substring(1, 1)) * 9) +
-                     (int.Parse(CPF.Substring(2, 1)) * 8) + (int.Parse(CPF.Substring(3, 1)) * 7) +
-                     (int.Parse(CPF.Substring(4, 1)) * 6) + (int.Parse(CPF.Substring(5, 1)) * 5) +
-                     (int.Parse(CPF.Substring(6, 1)) * 4) + (int.Parse(CPF.Substring(7, 1)) * 3) +
-                     (int.Parse(CPF.Substring(8, 1)) * 2);
+            soma1 = (int.Parse(cpf.Substring(0, 1)) * 10) + (int.Parse(cpf.Substring(1, 1)) * 9) +
+                     (int.Parse(cpf.Substring(2, 1)) * 8) + (int.Parse(cpf.Substring(3, 1)) * 7) +
+                     (int.Parse(cpf.Substring(4, 1)) * 6) + (int.Parse(cpf.Substring(5, 1)) * 5) +
+                     (int.Parse(cpf.Substring(6, 1)) * 4) + (int.Parse(cpf.Substring(7, 1)) * 3) +
+                     (int.Parse(cpf.Substring(8, 1)) * 2);
             resultado1 = soma1 % 11;
 
             if (resultado1 < 2)
@@ -105,17 +103,17 @@ namespace Symelix.NFP.App.Base
             else
                 resultado1 = 11 - resultado1;
 
-            if (int.Parse(CPF.Substring(9, 1)) != resultado1)
+            if (int.Parse(cpf.Substring(9, 1)) != resultado1)
                 return false;
 
             int soma2 = 0;
             int resultado2 = 0;
             // Weights 11 down to 2 over the first ten digits, including the first check digit.
-            soma2 = (int.Parse(CPF.Substring(0, 1)) * 11) + (int.Parse(CPF.Substring(1, 1)) * 10) +
-                     (int.Parse(CPF.Substring(2, 1)) * 9) + (int.Parse(CPF.Substring(3, 1)) * 8) +
-                     (int.Parse(CPF.Substring(4, 1)) * 7) + (int.Parse(CPF.Substring(5, 1)) * 6) +
-                     (int.Parse(CPF.Substring(6, 1)) * 5) + (int.Parse(CPF.Substring(7, 1)) * 4) +
-                     (int.Parse(CPF.Substring(8, 1)) * 3) + (int.Parse(CPF.Substring(9, 1)) * 2);
+            soma2 = (int.Parse(cpf.Substring(0, 1)) * 11) + (int.Parse(cpf.Substring(1, 1)) * 10) +
+                     (int.Parse(cpf.Substring(2, 1)) * 9) + (int.Parse(cpf.Substring(3, 1)) * 8) +
+                     (int.Parse(cpf.Substring(4, 1)) * 7) + (int.Parse(cpf.Substring(5, 1)) * 6) +
+                     (int.Parse(cpf.Substring(6, 1)) * 5) + (int.Parse(cpf.Substring(7, 1)) * 4) +
+                     (int.Parse(cpf.Substring(8, 1)) * 3) + (int.Parse(cpf.Substring(9, 1)) * 2);
             resultado2 = soma2 % 11;
 
             if (resultado2 < 2)
@@ -123,7 +121,7 @@ namespace Symelix.NFP.App.Base
             else
                 resultado2 = 11 - resultado2;
 
-            if (int.Parse(CPF.Substring(10, 1)) != resultado2)
+            if (int.Parse(cpf.Substring(10, 1)) != resultado2)
                 return false;
 
             return true;
