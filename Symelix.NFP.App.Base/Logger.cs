@@ -34,11 +34,11 @@ namespace Symelix.NFP.App.Base
             }
         }
 
-        public static void TrackEvent(string event_)
+        public static void TrackEvent(string eventName)
         {
             try
             {
-                Analytics.TrackEvent("Event: " + event_);
+                Analytics.TrackEvent("Event: " + eventName);
             }
             catch
             {
