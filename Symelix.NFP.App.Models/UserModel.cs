@@ -20,7 +20,8 @@ namespace Symelix.NFP.App.Models
         public string CPFCNPJ { get; set; }
 
         /// <summary>
-        /// Not mapped from Json, so these fields hold only locally kept session state.
+        /// Not sent by the server: the app sets these after login, and they are kept under their
+        /// own names in the key chain's Json copy of the user.
         /// </summary>
         public bool IsAuthenticated { get; set; }
 
