@@ -41,14 +41,14 @@ namespace Symelix.NFP.App.Services
             {
                 if (result.StatusCode == HttpStatusCode.OK)
                 {
-                    var response = JsonConvert.DeserializeObject<List<EntidadeFilantropicaModel>>(result.Data);
+                    var favorites = JsonConvert.DeserializeObject<List<EntidadeFilantropicaModel>>(result.Data);
                     // Old favourites are cleared before saving, so favourites removed on the
                     // server do not linger locally.
                     await ClearFavorites();
 
                     var current_user = new UserService().CurrentUser;
 
-                    foreach (var item in response)
+                    foreach (var item in favorites)
                     {
                         // Each favourite is tagged with the current user so that the cache can be
                         // filtered per user later.
@@ -61,7 +61,7 @@ namespace Symelix.NFP.App.Services
                     // SaveAll needs because it fails on duplicates.
                     Dictionary<int, EntidadeFilantropicaModel> entitieMap = new Dictionary<int, EntidadeFilantropicaModel>();
 
-                    foreach (EntidadeFilantropicaModel entidadeFilantropica in response)
+                    foreach (EntidadeFilantropicaModel entidadeFilantropica in favorites)
                     {
                         entitieMap[entidadeFilantropica.Codigo] = entidadeFilantropica;
                     }

@@ -25,12 +25,12 @@ namespace Symelix.NFP.App.Services
                     await SetBaseUrl();
                 }
 
-                var request = await ExecuteRequest($"/settings/online", null, HttpMethod.Get, null, "application/json", true);
+                var response = await ExecuteRequest($"/settings/online", null, HttpMethod.Get, null, "application/json", true);
 
                 bool result = false;
 
                 // If parsing fails, result is left false.
-                bool.TryParse(request.Data, out result);
+                bool.TryParse(response.Data, out result);
 
                 return result;
             }
