@@ -41,9 +41,7 @@ namespace Symelix.NFP.App.Services
             // Only 200 counts as success. Any other status, or no response at all, yields null.
             if (response?.StatusCode == HttpStatusCode.OK)
             {
-                var donation = JsonConvert.DeserializeObject<DoacaoEntity>(response.Data);
-
-                return donation;
+                return JsonConvert.DeserializeObject<DoacaoEntity>(response.Data);
             }
 
             return null;
@@ -143,9 +141,7 @@ namespace Symelix.NFP.App.Services
 
             if (response?.StatusCode == HttpStatusCode.OK)
             {
-                var receipt = JsonConvert.DeserializeObject<DocumentoFiscalEntity>(response.Data);
-
-                return receipt;
+                return JsonConvert.DeserializeObject<DocumentoFiscalEntity>(response.Data);
             }
 
             return null;
@@ -168,9 +164,7 @@ namespace Symelix.NFP.App.Services
                 // Retrieving cached object listing
                 if (atividades.Contains(TipoAtividadeEnum.Doacao) && last_activity == null)
                 {
-                    var list = await GetCachedDonations(reference);
-
-                    output.List = list;
+                    output.List = await GetCachedDonations(reference);
                 }
 
                 // Pagination starts at page 1 so that the offline and unauthenticated early

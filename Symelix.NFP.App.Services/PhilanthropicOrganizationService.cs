@@ -101,9 +101,7 @@ namespace Symelix.NFP.App.Services
             // obtém o usuário logado
             var user = new UserService().CurrentUser;
             // filtra apenas os registros pelo CPFCNPJ do usuário, e retorna como lista
-            var cache = (await LocalDataContext.Instance.FavoritesEntities.ToListAsync()).Where(ef => user != null && ef.CPFCNPJUsuario == user.CPFCNPJ)?.ToList();
-
-            return cache;
+            return (await LocalDataContext.Instance.FavoritesEntities.ToListAsync()).Where(ef => user != null && ef.CPFCNPJUsuario == user.CPFCNPJ)?.ToList();
         }
 
         /// <summary>

@@ -458,8 +458,7 @@ namespace Symelix.NFP.App.Services
                     else
                         _trying_authentication = started = true;
                 }
-                var user_service = new UserService();
-                return (await user_service.AutoLogin())?.IsAuthenticated ?? false;
+                return (await new UserService().AutoLogin())?.IsAuthenticated ?? false;
             }
             catch (WebException)
             {
