@@ -112,7 +112,7 @@ namespace Symelix.NFP.App.ViewModels
                 if (_type == TipoAtividadeEnum.Doacao)
                 {
                     SetFont("ionicons");
-                    Icon = '\uF442'.ToString();
+                    Icon = HeartOutline;
                 }
 
                 if (_type == TipoAtividadeEnum.Reclamacao)
@@ -123,7 +123,7 @@ namespace Symelix.NFP.App.ViewModels
                 if (_type == TipoAtividadeEnum.CompraComCPF)
                 {
                     SetFont("ionicons");
-                    Icon = '\uF471'.ToString();
+                    Icon = PaperOutline;
                 }
             });
         }
