@@ -418,7 +418,7 @@ namespace Symelix.NFP.App.ViewModels
                 NumeroNota = model.NumeroDocumento.ToString();
                 ValorNota = model.ValorDocumento;
                 Tipo = model.TipoDocumento.ToCupomTipo();
-                RamoAtividade = kpRamoAtividade.Value == 0 ? "Indefinido" : kpRamoAtividade.Key;
+                RamoAtividade = kpRamoAtividade.Value == RamoAtividadeEnum.INDEFINIDO ? "Indefinido" : kpRamoAtividade.Key;
                 ErrorMessage = model.DescricaoResumida;
                 StatusDocumento = model.DescricaoResumida;
             }

@@ -22,8 +22,8 @@ namespace Symelix.NFP.App.ViewModels
             {
                 _sectors = new Dictionary<string, RamoAtividadeEnum>();
 
-                // Zero stands for every sector and has no named enum member here.
-                _sectors.Add("Todos", 0);
+                // INDEFINIDO stands for every sector: the activity search then sends no sector filter.
+                _sectors.Add("Todos", RamoAtividadeEnum.INDEFINIDO);
                 _sectors.Add("Alimentação", RamoAtividadeEnum.Alimentacao);
                 _sectors.Add("Artigos em geral", RamoAtividadeEnum.Artigos_em_Geral);
                 _sectors.Add("Artigos Médicos", RamoAtividadeEnum.Artigos_Medicos);
