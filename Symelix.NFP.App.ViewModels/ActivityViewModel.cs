@@ -331,7 +331,7 @@ namespace Symelix.NFP.App.ViewModels
             // The sector name is the Key of the entry whose Value equals the model's sector; if
             // nothing matches, the Key is null and RamoAtividade stays empty.
             var setor = whitelist.FirstOrDefault(s => s.Value == model.RamoAtividadeEstabelecimento).Key;
-            var vm = new ActivityViewModel
+            return new ActivityViewModel
             {
                 ID = model.CodigoAtividade,
                 DataNota = model.DataDocumento,
@@ -348,7 +348,6 @@ namespace Symelix.NFP.App.ViewModels
                 VisivelGerenciador = model.VisivelGerenciador,
                 PermiteRejeicao = model.PermiteRejeicao
             };
-            return vm;
         }
 
         public AtividadeEntity ToEntity() => new AtividadeEntity

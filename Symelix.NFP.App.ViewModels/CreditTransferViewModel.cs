@@ -321,11 +321,9 @@ namespace Symelix.NFP.App.ViewModels
 					if (this._banks?.Count > 0)
 					{
 
-						var banks_string = new ObservableCollection<string>(
+						this.BankString = new ObservableCollection<string>(
 							this._banks.Select((b) => b.Name)
 						);
-
-						this.BankString = banks_string;
 					}
 				}
 			}

@@ -336,8 +336,7 @@ namespace Symelix.NFP.App.ViewModels
 
 			if (list?.Count > 0)
 			{
-				var responses = list.Select(r => ActivityViewModel.FromModel(r));
-				return new ObservableCollection<ActivityViewModel>(responses);
+				return new ObservableCollection<ActivityViewModel>(list.Select(r => ActivityViewModel.FromModel(r)));
 
 			}
 			return null;

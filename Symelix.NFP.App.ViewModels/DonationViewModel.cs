@@ -670,8 +670,7 @@ namespace Symelix.NFP.App.ViewModels
                         return string.Empty;
 
 
-                    string c = Char.ConvertFromUtf32((int)n);
-                    result += c;
+                    result += Char.ConvertFromUtf32(n);
                 }
             }
 

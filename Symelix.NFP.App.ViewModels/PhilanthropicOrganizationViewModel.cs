@@ -171,11 +171,9 @@ namespace Symelix.NFP.App.ViewModels
 
             if (list?.Count > 0)
             {
-                var items = new ObservableCollection<PhilanthropicOrganizationViewModel>(
+                return new ObservableCollection<PhilanthropicOrganizationViewModel>(
                             list.Select(l => FromModel(l))
                 );
-
-                return items;
             }
 
             return null;
@@ -273,7 +271,7 @@ namespace Symelix.NFP.App.ViewModels
         {
             var cityName = this.CityName.Split(new[] { " - " }, 2, StringSplitOptions.None);
 
-            var model = new LastSelectedOrganizationModel()
+            return new LastSelectedOrganizationModel()
             {
                 Endereco = this.Address,
                 Bairro = this.Address2,
@@ -286,13 +284,11 @@ namespace Symelix.NFP.App.ViewModels
                 Status = this.Status,
                 StatusNegocio = this.StatusNegocio
             };
-
-            return model;
         }
 
         internal static PhilanthropicOrganizationViewModel FromModel(EntidadeFilantropicaModel model)
         {
-            var item = new PhilanthropicOrganizationViewModel()
+            return new PhilanthropicOrganizationViewModel()
             {
                 Address = model.Endereco,
                 Address2 = model.Bairro,
@@ -305,8 +301,6 @@ namespace Symelix.NFP.App.ViewModels
                 Status = model.Status,
                 StatusNegocio = model.StatusNegocio
             };
-
-            return item;
         }
 
         public override void Dispose()
