@@ -327,10 +327,10 @@ namespace Symelix.NFP.App.ViewModels
             if (model == null)
                 return null;
 
-            var whitelist = SectorViewModel.GetSectors();
+            var sectors = SectorViewModel.GetSectors();
             // The sector name is the Key of the entry whose Value equals the model's sector; if
             // nothing matches, the Key is null and RamoAtividade stays empty.
-            var setor = whitelist.FirstOrDefault(s => s.Value == model.RamoAtividadeEstabelecimento).Key;
+            var setor = sectors.FirstOrDefault(s => s.Value == model.RamoAtividadeEstabelecimento).Key;
             return new ActivityViewModel
             {
                 ID = model.CodigoAtividade,

@@ -129,18 +129,18 @@ namespace Symelix.NFP.App.ViewModels
             // With no cached permission list, access is granted without asking the server.
             if (service?.CurrentUser?.Permissoes?.Count > 0)
             {
-                var hasPermission = service.CurrentUser.Permissoes.FirstOrDefault(a => a.Codigo == permission);
+                var authorization = service.CurrentUser.Permissoes.FirstOrDefault(a => a.Codigo == permission);
                 // A permission absent from the cache is fetched from the server.
-                if (hasPermission == null)
-                    hasPermission = await service.GetPermission(permission);
+                if (authorization == null)
+                    authorization = await service.GetPermission(permission);
 
-                if (hasPermission == null || !hasPermission.PermiteAcesso)
+                if (authorization == null || !authorization.PermiteAcesso)
                 {
                     // Server-supplied messages are shown one per line; otherwise a generic blocked
                     // message is shown.
-                    if (hasPermission != null && hasPermission.Mensagens?.Count > 0)
+                    if (authorization != null && authorization.Mensagens?.Count > 0)
                     {
-                        await ShowMessage(string.Join("\r\n", hasPermission.Mensagens));
+                        await ShowMessage(string.Join("\r\n", authorization.Mensagens));
                     }
                     else
                     {

@@ -306,23 +306,23 @@ namespace Symelix.NFP.App.ViewModels
 				date = (date_final.AddDays(-1)).ToString("yyyy-MM-dd");
 			}
 
-			var hasReturn = await GetService<IActivitiesService>()?.ListAsync(date, types, _ramo_selecionado, CancellationToken.None, lastActivity, page);
+			var result = await GetService<IActivitiesService>()?.ListAsync(date, types, _ramo_selecionado, CancellationToken.None, lastActivity, page);
 
 			// Results of 40000 or more are discarded and only their count is kept, which
 			// ReloadList uses to show the limit message.
-			if ((hasReturn != null) && (hasReturn.List?.Count > 0) && (hasReturn.List?.Count < 40000)) 
+			if ((result != null) && (result.List?.Count > 0) && (result.List?.Count < 40000)) 
 			{
-				ObservableCollection<ActivityViewModel> list = new ObservableCollection<ActivityViewModel>(hasReturn.List.Select(r => ActivityViewModel.FromModel(r)));
-				TotalRecords = hasReturn.Pagination.TotalRecords;
-				CurrentPage = hasReturn.Pagination.CurrentPage;
-				TotalPages = hasReturn.Pagination.TotalPages;
+				ObservableCollection<ActivityViewModel> list = new ObservableCollection<ActivityViewModel>(result.List.Select(r => ActivityViewModel.FromModel(r)));
+				TotalRecords = result.Pagination.TotalRecords;
+				CurrentPage = result.Pagination.CurrentPage;
+				TotalPages = result.Pagination.TotalPages;
 				return list;
 			}
 			else
 			{
 				// Reset to the count on every empty or oversized result, so a stale over-limit
 				// count from an earlier query does not persist.
-				DocumentListCount = hasReturn?.List?.Count ?? 0;
+				DocumentListCount = result?.List?.Count ?? 0;
 				return null;
 			}
 		}

@@ -323,10 +323,10 @@ namespace Symelix.NFP.App.ViewModels
         /// </summary>
         private async Task<DonationViewModel> DeleteDonation()
         {
-            var cupom1 = new CupomModel();
-            cupom1.ID = Codigo;
+            var cupom = new CupomModel();
+            cupom.ID = Codigo;
             // Only the ID is set on the model sent for deletion.
-            var success = await GetService<IDonationService>().DeleteDonation(cupom1);
+            var success = await GetService<IDonationService>().DeleteDonation(cupom);
 
             if (!success)
             {

@@ -123,9 +123,9 @@ namespace Symelix.NFP.App.ViewModels
         {
             get
             {
-                var user = GetService<IUserService>();
+                var user_service = GetService<IUserService>();
 
-                return user.CurrentUser?.Nome;
+                return user_service.CurrentUser?.Nome;
             }
         }
 
@@ -133,9 +133,9 @@ namespace Symelix.NFP.App.ViewModels
         {
             get
             {
-                var user = GetService<IUserService>();
+                var user_service = GetService<IUserService>();
 
-                return UtilValidation.FormatCPF(user.CurrentUser?.CPFCNPJ);
+                return UtilValidation.FormatCPF(user_service.CurrentUser?.CPFCNPJ);
             }
         }
 
@@ -247,13 +247,13 @@ namespace Symelix.NFP.App.ViewModels
         /// </summary>
         public void LoadAlerts()
         {
-            var user = GetService<IUserService>();
+            var user_service = GetService<IUserService>();
 
-            if (user != null)
+            if (user_service != null)
             {
-                if (user.CurrentUser?.Alertas?.Count > 0)
+                if (user_service.CurrentUser?.Alertas?.Count > 0)
                 {
-                    foreach (var item in user.CurrentUser.Alertas)
+                    foreach (var item in user_service.CurrentUser.Alertas)
                     {
                         Alerts.Add(new KeyValuePair<string, string>(item.Titulo, item.Mensagem));
                         OnPropertyChanged(nameof(Alerts));

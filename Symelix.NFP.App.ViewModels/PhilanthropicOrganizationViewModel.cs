@@ -232,10 +232,10 @@ namespace Symelix.NFP.App.ViewModels
             {
                 var model = ToModel();
 
-                var user = GetService<IUserService>();
+                var user_service = GetService<IUserService>();
                 // Throws when there is no current user; the catch below turns that into a log
                 // entry and nothing is cached.
-                model.CPFCNPJUsuario = user.CurrentUser.CPFCNPJ;
+                model.CPFCNPJUsuario = user_service.CurrentUser.CPFCNPJ;
 
                 await _service.CacheLastSelectedOrganization(model);
             }
