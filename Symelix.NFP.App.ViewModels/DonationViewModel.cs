@@ -106,10 +106,10 @@ namespace Symelix.NFP.App.ViewModels
                 {
                     // Deadline is the 21st of the month after the receipt date, e.g. a note dated
                     // 10 March is valid until just before 21 April.
-                    var lastDayDueMonth = new DateTime(DataNota.AddMonths(1).Year, DataNota.AddMonths(1).Month, 21);
+                    var deadline = new DateTime(DataNota.AddMonths(1).Year, DataNota.AddMonths(1).Month, 21);
                     // The date must not be in the future and the current time must be before that
                     // deadline; DateTime.Now is local time.
-                    IsDataNotaValid = DataNota <= DateTime.Now && DateTime.Now < lastDayDueMonth;
+                    IsDataNotaValid = DataNota <= DateTime.Now && DateTime.Now < deadline;
                 });
             }
         }

@@ -170,11 +170,11 @@ namespace Symelix.NFP.App.ViewModels
 
                 // Computes the last day of the selected month, e.g. Feb 2024 gives 29 Feb 2024,
                 // which is sent as the query date.
-                var mesAmanha = new DateTime(int.Parse(AnoSelecionado), IDMesSelecionado, 1);
-                mesAmanha = mesAmanha.AddMonths(1);
-                var dataDois = mesAmanha.AddDays(-1);
+                var proximoMes = new DateTime(int.Parse(AnoSelecionado), IDMesSelecionado, 1);
+                proximoMes = proximoMes.AddMonths(1);
+                var ultimoDiaMes = proximoMes.AddDays(-1);
 
-                gastos = await service.GetExpenses(dataDois);
+                gastos = await service.GetExpenses(ultimoDiaMes);
 
                 if ((gastos?.Count ?? 0) > 0)
                 {

@@ -345,24 +345,24 @@ namespace Symelix.NFP.App.ViewModels
         /// </summary>
         private bool IsDonationDateValid(DateTime documentDate)
         {
-            DateTime previous_month;
+            DateTime period_start;
 
             if (DateTime.Now.Day > 21)
             {
                 //Primeiro dia do mês atual.
-                previous_month = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
+                period_start = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
             }
             else
             {
                 //Primeiro dia do mês anterior.
                 var previousDate = DateTime.Now.Date.AddMonths(-1);
-                previous_month = new DateTime(previousDate.Year, previousDate.Month, 1);
+                period_start = new DateTime(previousDate.Year, previousDate.Month, 1);
             }
 
             //Data da nota entre o início do período e agora.
-            var validDate = (previous_month <= documentDate) && (documentDate <= DateTime.Now);
+            var validDate = (period_start <= documentDate) && (documentDate <= DateTime.Now);
 
-            if (previous_month > documentDate)
+            if (period_start > documentDate)
             {
                 TextErrorDateInvalid = "Prazo para doação excedido - doação deve ser feita até o dia 20 do mês seguinte à emissão do documento fiscal.";
                 return validDate;
