@@ -221,8 +221,8 @@ namespace Symelix.NFP.App.ViewModels
                     bool output = false;
                     // The prompt wording is inverted from the current state: when visible it asks
                     // to confirm the receipt will "not" be shown.
-                    var visible = VisivelGerenciador ? "não " : "";
-                    if (!await ShowConfirmation($"Confirma que esse cupom fiscal {visible}será exibido no Gerenciador Financeiro?"))
+                    var nao = VisivelGerenciador ? "não " : "";
+                    if (!await ShowConfirmation($"Confirma que esse cupom fiscal {nao}será exibido no Gerenciador Financeiro?"))
                         return;
 
                     // Complaints and other types fall to the default branch, leave output false

@@ -163,15 +163,15 @@ namespace Symelix.NFP.App.ViewModels
 
 			try
 			{
-				var data = nfce_data.Split('&');
+				var pairs = nfce_data.Split('&');
 				var properties = new System.Collections.Generic.Dictionary<string, string>();
-				foreach (var fields in data)
+				foreach (var pair in pairs)
 				{
-					var propertie = fields.Split('=');
+					var name_value = pair.Split('=');
 					// A pair without '=' (such as a trailing '&') is skipped, and a repeated name
 					// keeps its last value.
-					if (propertie.Length > 1)
-						properties[propertie[0]] = propertie[1];
+					if (name_value.Length > 1)
+						properties[name_value[0]] = name_value[1];
 				}
 
 				return properties;

@@ -66,11 +66,11 @@ namespace Symelix.NFP.App.ViewModels
         #endregion
 
         /// <summary>
-        /// Opens the page named by comando with documento as its parameter.
+        /// Opens the page named by pagina with documento as its parameter.
         /// </summary>
-        private async Task ShowHelp(string comando, string documento)
+        private async Task ShowHelp(string pagina, string documento)
         {
-            await PushPageAsync(comando, documento);
+            await PushPageAsync(pagina, documento);
         }
     }
 }

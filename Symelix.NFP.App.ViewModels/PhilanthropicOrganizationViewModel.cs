@@ -269,13 +269,13 @@ namespace Symelix.NFP.App.ViewModels
         /// </summary>
         internal LastSelectedOrganizationModel ToModel()
         {
-            var cityName = this.CityName.Split(new[] { " - " }, 2, StringSplitOptions.None);
+            var cityParts = this.CityName.Split(new[] { " - " }, 2, StringSplitOptions.None);
 
             return new LastSelectedOrganizationModel()
             {
                 Endereco = this.Address,
                 Bairro = this.Address2,
-                Cidade = (cityName != null && cityName.Count() > 1) ? cityName[1].Trim() : string.Empty,
+                Cidade = (cityParts != null && cityParts.Count() > 1) ? cityParts[1].Trim() : string.Empty,
                 Nome = this.CompanyName,
                 CNPJ = this.CNPJ,
                 Codigo = this.ID,
