@@ -150,8 +150,8 @@ namespace Symelix.NFP.App.ViewModels
                 SetProperty(ref _selected_organization, value, onChanged: () =>
                 {
                     // An inactive organization stays selected, so that Donate tells the user it is
-                    // inactive (dropping it here, after validation ran, left CanDonate true with no
-                    // organization).
+                    // inactive (dropping it here, after validation has run, would leave CanDonate true
+                    // with no organization).
                     OnPropertyChanged(nameof(IsOrganizationSelected));
                 });
             }
