@@ -57,19 +57,19 @@ namespace Symelix.NFP.App.Views
                     if (serie != null && serie.Slices?.Count > 0)
                     {
                         var count = 0;
-                        foreach (var x in serie.Slices)
+                        foreach (var slice in serie.Slices)
                         {
                             // Same modulo as the chart's own palette cycling, so each legend
                             // swatch matches its slice colour even with more slices than colours.
-                            var pilihan = count % plotModel.DefaultColors.Count;
-                            var color = plotModel.DefaultColors[pilihan];
+                            var colorIndex = count % plotModel.DefaultColors.Count;
+                            var color = plotModel.DefaultColors[colorIndex];
                             legenda.RowDefinitions.Add(new RowDefinition { Height = 32 });
                             // Slice index is used as an index into Gastos, so this relies on the
                             // converter emitting one slice per Gastos entry in the same order.
                             var item = ViewModel.Gastos[count];
                             legenda.Children.Add(new Label { BackgroundColor = Color.FromRgb(color.R, color.G, color.B), Text = Math.Round(item.Percentual, 0).ToString("#00") + "%", TextColor = Color.White, HorizontalTextAlignment = TextAlignment.Center }, 0, count);
-                            legenda.Children.Add(new Label { Text = x.Label, LineBreakMode = LineBreakMode.TailTruncation }, 1, count);
-                            legenda.Children.Add(new Label { Text = "R$ " + x.Value.ToString("N2"), HorizontalTextAlignment = TextAlignment.End }, 2, count);
+                            legenda.Children.Add(new Label { Text = slice.Label, LineBreakMode = LineBreakMode.TailTruncation }, 1, count);
+                            legenda.Children.Add(new Label { Text = "R$ " + slice.Value.ToString("N2"), HorizontalTextAlignment = TextAlignment.End }, 2, count);
 
                             var button = new Button
                             {
