@@ -59,7 +59,7 @@ namespace Symelix.NFP.App.Views
             s = string.IsNullOrWhiteSpace(s) ? "0" : s;
             // Unparseable text leaves v at 0.
             decimal.TryParse(s, out v);
-            ViewModel.ValorNota = ((decimal)v) / 100;
+            ViewModel.ValorNota = v / 100;
         }
 
         public async void ReloadList()
@@ -92,15 +92,15 @@ namespace Symelix.NFP.App.Views
             cnpj.TextChanged -= cnpj_TextChanged;
             try
             {
-                string cnpjMasked = e.NewTextValue.Replace(".", string.Empty).Replace("/", string.Empty).Replace("-", string.Empty);
+                string cnpjDigits = e.NewTextValue.Replace(".", string.Empty).Replace("/", string.Empty).Replace("-", string.Empty);
                 // Empty or non-digit input throws here, so the mask is skipped and the validity
                 // flag is still refreshed below.
-                UInt64 cnpjValue = Convert.ToUInt64(cnpjMasked);
+                UInt64 cnpjValue = Convert.ToUInt64(cnpjDigits);
                 // The mask has room for 14 digits, so a value parsed from more digits is cut back
                 // to the first 14.
                 if (cnpjValue.ToString().Length > 14)
                 {
-                    cnpjValue = Convert.ToUInt64(cnpjMasked.Substring(0, 14));
+                    cnpjValue = Convert.ToUInt64(cnpjDigits.Substring(0, 14));
                 }
                 //Adicionando mascara ao CNPJ
                 ViewModel.CNPJEstabelecimento = cnpjValue.ToString(@"00\.000\.000\/0000\-00");
