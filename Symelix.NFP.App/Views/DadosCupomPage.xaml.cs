@@ -1,5 +1,4 @@
 using Symelix.NFP.App.Base;
-using Symelix.NFP.App.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -31,7 +30,7 @@ namespace Symelix.NFP.App.Views
 
             // Receipt data is parsed before favourites and organization load, so those steps see
             // the filled receipt.
-            await ((DonationViewModel)ViewModel).FromQRCodeData(_data);
+            await ViewModel.FromQRCodeData(_data);
             await ViewModel.GetFavorites(false);
 
             if(_check_organization)

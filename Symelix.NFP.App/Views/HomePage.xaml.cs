@@ -66,7 +66,7 @@ namespace Symelix.NFP.App.Views
             {
                 // Balance and status are refreshed on every appearance, unlike the list, which is
                 // throttled.
-                await ((BalanceViewModel)ViewModel).LoadUserBalance();
+                await ViewModel.LoadUserBalance();
                 await ViewModel.CheckStatus();
             });
 
