@@ -29,7 +29,7 @@ namespace Symelix.NFP.App
             BindingContext = ViewModel;
             Master = new MenuPage(this.ViewModel.User)
             {
-                Icon = (FileImageSource)"ic_menu",
+                Icon = "ic_menu",
                 Title = "NFP"
             };
 
