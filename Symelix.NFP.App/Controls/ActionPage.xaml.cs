@@ -37,7 +37,7 @@ namespace Symelix.NFP.App.Controls
         {
         }
 
-        public void AddItems(params ToolbarItem[] item)
+        public void AddItems(params ToolbarItem[] items)
         {
             if (Device.RuntimePlatform == Device.iOS)
             {
@@ -49,7 +49,7 @@ namespace Symelix.NFP.App.Controls
                     {
                         // Several items share one add button that lists them all in an action
                         // sheet.
-                        if (item?.Length > 1)
+                        if (items?.Length > 1)
                         {
                             ToolbarItems.Add(new ToolbarItem
                             {
@@ -57,9 +57,9 @@ namespace Symelix.NFP.App.Controls
                                 Command = new Command(async () => { await DisplayActions(); })
                             });
                         }
-                        else if (item?.Length == 1)
+                        else if (items?.Length == 1)
                         {
-                            ToolbarItems.Add(item.Single());
+                            ToolbarItems.Add(items.Single());
                         }
                     }
                     catch (Exception ex)
@@ -70,7 +70,7 @@ namespace Symelix.NFP.App.Controls
             }
 
             ActionItems = ActionItems ?? new List<ToolbarItem>();
-            ActionItems.AddRange(item);
+            ActionItems.AddRange(items);
 
             ActionItemsUpdated?.Invoke();
    
