@@ -39,7 +39,7 @@ namespace Symelix.NFP.App.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            // The city picker is pushed modally with SearchType set to CITY, so returning here
+            // The city picker is pushed modally with SearchType set to Municipio, so returning here
             // switches the search back to organization names.
             ViewModel.SearchType = SearchTypeEnum.RazaoSocial;
             // Returning from the modal city page also raises OnAppearing; once an organization is

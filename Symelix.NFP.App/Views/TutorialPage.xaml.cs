@@ -9,7 +9,7 @@ namespace Symelix.NFP.App.Views
     public partial class TutorialPage : ContentPage
     {
         /// <summary>
-        /// Holds no value that any shown code reads; the carousel position is not tracked here.
+        /// Never read; the carousel position is not tracked here.
         /// </summary>
         private int _posicao;
         /// <summary>
