@@ -26,7 +26,7 @@ namespace Symelix.NFP.App.Droid
         /// <summary>
         /// ShareHelper asks for the storage permission with this code.
         /// </summary>
-        const int StoragePermissionRequest = 684;
+        internal const int StoragePermissionRequest = 684;
 
         /// <summary>
         /// Text of a share that waits for the answer to the storage permission request.

@@ -59,7 +59,7 @@ namespace Symelix.NFP.App.Droid.Helpers
                     if (context.CheckCallingOrSelfPermission(Android.Manifest.Permission.WriteExternalStorage) != Android.Content.PM.Permission.Granted)
                     {
                         //if we don't have permision grant, promote user.
-                        ActivityCompat.RequestPermissions(MainActivity.GetCurrentActivity(), new string[] { Android.Manifest.Permission.WriteExternalStorage }, 684);
+                        ActivityCompat.RequestPermissions(MainActivity.GetCurrentActivity(), new string[] { Android.Manifest.Permission.WriteExternalStorage }, MainActivity.StoragePermissionRequest);
                         return string.Empty;
                     }
 
