@@ -39,10 +39,9 @@ namespace Symelix.NFP.App.Droid.Renderers
         protected override void OnElementChanged(ElementChangedEventArgs<Page> e)
         {
             _context = Context as Activity;
-            // The animations are loaded once and reused across element changes; the numeric ids
-            // are resource ids.
-            _open_anim = _open_anim ?? AnimationUtils.LoadAnimation(_context, 2130771990);
-            _close_anim = _close_anim ?? AnimationUtils.LoadAnimation(_context, 2130771989);
+            // The animations are loaded once and reused across element changes.
+            _open_anim = _open_anim ?? AnimationUtils.LoadAnimation(_context, Resource.Animation.open_animation);
+            _close_anim = _close_anim ?? AnimationUtils.LoadAnimation(_context, Resource.Animation.close_animation);
             base.OnElementChanged(e);
         }
 
@@ -200,9 +199,9 @@ namespace Symelix.NFP.App.Droid.Renderers
         private void SetupMultipleButtons()
         {
             _list_views = _list_views ?? new List<View>();
-            // The first menu entry is placed above this resource id. Each later entry is placed
+            // The first menu entry is placed above the main button. Each later entry is placed
             // above the one before, so entries stack upward in list order.
-            int anchor_id = 2131230839;
+            int anchor_id = Resource.Id.FloatingActionButton;
             foreach (var item in CurrentActionPage.ActionItems)
             {
                 var _new_button_container = _context.LayoutInflater.Inflate(Resource.Layout.NFPFabView, _container, false);
