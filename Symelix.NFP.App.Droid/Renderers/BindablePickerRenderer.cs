@@ -19,17 +19,17 @@ namespace Symelix.NFP.App.Droid.Renderers
 		{
 			base.OnElementChanged(e);
 
-			EditText autoCompleteTextView = Control as EditText;
+			EditText editText = Control as EditText;
 
-			if (autoCompleteTextView != null)
+			if (editText != null)
 			{
 			    // Only BindablePicker elements are styled; other pickers keep the default look.
 			    if (!(e.NewElement is BindablePicker element))
 			    {
                     return;
 			    }
-			    autoCompleteTextView.SetTextSize(ComplexUnitType.Sp, element.FontSize);
-			    autoCompleteTextView.SetHintTextColor(autoCompleteTextView.TextColors);
+			    editText.SetTextSize(ComplexUnitType.Sp, element.FontSize);
+			    editText.SetHintTextColor(editText.TextColors);
 			}
 		}
 	}

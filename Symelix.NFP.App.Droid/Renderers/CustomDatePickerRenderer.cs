@@ -15,9 +15,9 @@ namespace Symelix.NFP.App.Droid.Renderers
         {
             base.OnElementChanged(e);
 
-            EditText autoCompleteTextView = Control as EditText;
+            EditText editText = Control as EditText;
 
-            if (autoCompleteTextView != null)
+            if (editText != null)
             {
                 // Only CustomDatePicker elements are resized, and the size is applied in sp so it
                 // scales with the user's text setting.
@@ -25,7 +25,7 @@ namespace Symelix.NFP.App.Droid.Renderers
                 {
                     return;
                 }
-                autoCompleteTextView.SetTextSize(ComplexUnitType.Sp, element.FontSize);
+                editText.SetTextSize(ComplexUnitType.Sp, element.FontSize);
             }
         }
     }
