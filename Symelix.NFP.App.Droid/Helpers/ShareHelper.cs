@@ -86,9 +86,7 @@ namespace Symelix.NFP.App.Droid.Helpers
 
                 var contentUri = contentResolver.Insert(MediaStore.Images.Media.ExternalContentUri, values);
 
-                path = contentUri.ToString();
-                
-                return path;
+                return contentUri.ToString();
             }
         }
 
