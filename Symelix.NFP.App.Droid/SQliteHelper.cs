@@ -21,8 +21,7 @@ namespace Symelix.NFP.App.Droid
             string path = Path.Combine(documentsPath, sqliteFilename);
             // Dates are stored as ticks, so changing this flag makes existing rows in the history
             // file read back wrongly.
-            var conn = new SQLiteAsyncConnection(path, storeDateTimeAsTicks: true);
-            return conn;
+            return new SQLiteAsyncConnection(path, storeDateTimeAsTicks: true);
         }
     }
 }

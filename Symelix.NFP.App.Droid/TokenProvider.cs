@@ -10,8 +10,7 @@ namespace Symelix.NFP.App.Droid
         /// </summary>
         public string GetToken(string userIdentificator)
         {
-            var tokenFactory = new TokenFactory();
-            return tokenFactory.GetToken(userIdentificator);
+            return new TokenFactory().GetToken(userIdentificator);
         }
     }
 }

@@ -25,9 +25,7 @@ namespace Symelix.NFP.App.Droid.Dependencies
         /// </summary>
         public async Task<BiometricsAuthenticationResult> Authenticate(string userName)
         {
-            var result = await new FingerprintFragment().ShowAsync();
-
-            return result;
+            return await new FingerprintFragment().ShowAsync();
         }
 
         /// <summary>

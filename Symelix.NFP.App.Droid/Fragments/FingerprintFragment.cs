@@ -115,9 +115,7 @@ namespace Symelix.NFP.App.Droid.Fragments
             // the result arrives.
             using (_cancelationTokenSource.Token.Register(OnExternalCancel))
             {
-                var result = await _resultTaskCompletionSource.Task;
-
-                return result;
+                return await _resultTaskCompletionSource.Task;
             }
         }
 

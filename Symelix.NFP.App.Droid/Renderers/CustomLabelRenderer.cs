@@ -21,8 +21,7 @@ namespace Symelix.NFP.App.Droid.Renderers
             TextView _control = Control as TextView;
             try
             {
-                Typeface _typeface = Typeface.CreateFromAsset(Forms.Context.Assets, e.NewElement.FontFamily + ".ttf");
-                _control.Typeface = _typeface;
+                _control.Typeface = Typeface.CreateFromAsset(Forms.Context.Assets, e.NewElement.FontFamily + ".ttf");
             }
             catch (Exception) { }
         }

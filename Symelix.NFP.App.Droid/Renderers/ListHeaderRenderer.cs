@@ -64,9 +64,7 @@ namespace Symelix.NFP.App.Droid.Renderers
 
         protected override AListView CreateNativeControl()
         {
-            var result = base.CreateNativeControl();
-            
-            return result;
+            return base.CreateNativeControl();
         }
 
         protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
