@@ -35,7 +35,7 @@ namespace Symelix.NFP.App.Droid.Dependencies
         /// </summary>
         public bool IsAvailable()
         {
-            if ((int)Android.OS.Build.VERSION.SdkInt >= 23)
+            if (Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.M)
             {
                 var context = Android.App.Application.Context;
 

@@ -272,7 +272,7 @@ namespace Symelix.NFP.App.Droid.Renderers
         /// </summary>
         internal static int GetUniqueID()
         {
-            if ((int)Build.VERSION.SdkInt < 17)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.JellyBeanMr1)
             {
                 if (s_id >= 16777215)
                 {
