@@ -157,7 +157,7 @@ namespace ApiServer
             { Codigo = (AutorizacaoEnum)Convert.ToInt32(p.Item1), PermiteAcesso = p.Item2 == null, Mensagens = p.Item2 == null ? new List<string>() : new List<string> { p.Item2 } }).ToList()
         };
 
-        /// <summary>The id to send back (the enum's number, or the name as received when it is not one of 008's) and the denial message, if any.</summary>
+        /// <summary>The id to send back (the enum's number, or the name as received when it is not one of Symelix.NFP.Entity.Portable's) and the denial message, if any.</summary>
         static (object, string) Permission(User u, string p)
         {
             object id = p;
